@@ -44,6 +44,13 @@ public class IPADDR
         this.ipAddr = 0;
     }
 
+    // The dotted address, read unsigned so that a first part of 128 or more prints right.
+    public override string ToString()
+    {
+        uint addr = (uint)ipAddr;
+        return string.Format("{0}.{1}.{2}.{3}", addr >> 24, (addr >> 16) & 0xFF, (addr >> 8) & 0xFF, addr & 0xFF);
+    }
+
 }
 
 public class IpPrinter

@@ -80,10 +80,8 @@ namespace TORVABEX
                     s.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.PacketInformation, 1);
                     s.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 500);
                     s.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastLoopback, 0);
-                    s.SetSocketOption(SocketOptionLevel.Udp, SocketOptionName.Debug, 0);
                     s.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.DontRoute, false);
                     s.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, true);
-                    s.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.HopLimit, 4);
                     s.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.ReuseAddress, 4);
                     s.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastTimeToLive, 4);
 
@@ -121,7 +119,7 @@ namespace TORVABEX
                             catch (Exception ex)
                             {
                                 SockExcep = ex;
-                                if (Module1.GetLastError() == 10035)
+                                if ((ex as SocketException)?.ErrorCode == 10035)
                                 {
                                     Module1.Sleep(200);
 
@@ -294,6 +292,38 @@ namespace TORVABEX
                 }
             }
             return FoundCnt;
+        }
+
+
+        // Returns true when the address answers an ICMP echo.
+        public Boolean Socket_PingDeviceIP(string IPAddrStr)
+        {
+            try
+            {
+                Ping PingSender = new Ping();
+                PingReply Reply = PingSender.Send(IPAddrStr, 500);
+                return (Reply.Status == IPStatus.Success);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        // Returns true when the selected network printer answers an ICMP echo.
+        public Boolean Socket_PingPrinter()
+        {
+            if (String.IsNullOrEmpty(SNMPAgentIPAddressStr))
+                return false;
+            return Socket_PingDeviceIP(SNMPAgentIPAddressStr);
+        }
+
+        // Returns true when the address answers the SNMP device ID request.
+        public Boolean Socket_DiscoverPrinter(ref string IPAddrStr)
+        {
+            string DevIDStr = null;
+            SNMP_GetDeviceID(ref DevIDStr, IPAddrStr);
+            return !String.IsNullOrEmpty(DevIDStr);
         }
 
 

@@ -142,7 +142,6 @@ namespace TORVABEX
 				sender.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 2000);
 				// With loopback off, this host's own multicast query is not read back as a reply.
 				sender.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastLoopback, 0);
-				sender.SetSocketOption(SocketOptionLevel.Udp, SocketOptionName.Debug, 0);
 				
 				//Initialize the receiving EndPoint.
 				var target = new IPEndPoint(IPAddress.Parse(BAddress), 427);
@@ -192,7 +191,7 @@ namespace TORVABEX
 							// at 0, which ends the loop.
 							const int C_BlockingError = 10035;       // WSAEWOULDBLOCK
 
-							if (Module1.GetLastError() == C_BlockingError)
+							if ((ecp as SocketException)?.ErrorCode == C_BlockingError)
 							{
 								Module1.Sleep(200);
 								// The uint subtraction stays correct across a tick-count rollover:
@@ -222,11 +221,11 @@ namespace TORVABEX
 			{
 				if (sender != null)
 				{
-					sender.Shutdown(SocketShutdown.Both);
 					if (sender.Connected == true)
 					{
-						sender.Close();
+						sender.Shutdown(SocketShutdown.Both);
 					}
+					sender.Close();
 				}
 			}
 			// This is the count of replies, not of distinct hosts. One address can appear more
@@ -466,11 +465,9 @@ namespace TORVABEX
 				sender.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.PacketInformation, 1);
 				sender.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 2000);
 				sender.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastLoopback, 0);
-				sender.SetSocketOption(SocketOptionLevel.Udp, SocketOptionName.Debug, 0);
 				sender.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.DontRoute, false);
 				// Broadcast must be enabled, otherwise SendTo to a broadcast address fails.
 				sender.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, true);
-				sender.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.HopLimit, 4);
 				sender.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.ReuseAddress, 4);
 				// A TTL of 4 limits how many routers the multicast query can cross.
 				sender.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastTimeToLive, 4);
@@ -524,7 +521,7 @@ namespace TORVABEX
 					{
 						const int C_BlockingError = 10035;
 
-						if (Module1.GetLastError() == C_BlockingError)
+						if ((ecp as SocketException)?.ErrorCode == C_BlockingError)
 						{
 							Module1.Sleep(200);
 							if ((Module1.GetTickCount() - StartTime) > 5000)
@@ -577,11 +574,11 @@ namespace TORVABEX
 			{
 				if (sender != null)
 				{
-					sender.Shutdown(SocketShutdown.Both);
 					if (sender.Connected == true)
 					{
-						sender.Close();
+						sender.Shutdown(SocketShutdown.Both);
 					}
+					sender.Close();
 				}
 			}
 			return unique_IP_Counter;
@@ -1033,6 +1030,50 @@ namespace TORVABEX
 			}
 
 		}		// App_LoadPortSettingsFromDisc
+
+		// Save the printer port into the first line of PortSetting.txt, in the form that
+		// App_LoadPortSettingsFromDisc reads: "USB:<printer>" or "ETH:<IP address>".
+		public void App_SavePortSettingsToDisc()
+		{
+			StreamWriter sw = null;
+
+			try
+			{
+				sw = new StreamWriter(settingsPath + "PortSetting.txt", false);
+				if (USBRadioButton.Checked == true)
+				{
+					sw.WriteLine("USB:" + UserSelectedUSBPrinterStr);
+				}
+				else if (EthRadioButton.Checked == true)
+				{
+					sw.WriteLine("ETH:" + SNMPAgentIPAddressStr);
+				}
+				sw.Close();
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(ex.Message, LangRes[Module1.SelectedLanguage].GetString("ExceptionError"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				if (sw != null)
+				{
+					sw.Close();
+				}
+			}
+		}
+
+		// Create the settings folder, so that the files in it can be read and written. Where the
+		// backslash is no path separator (Mono on Linux), settingsPath takes the platform's own.
+		public void App_CreateSettingsDirectory()
+		{
+			try
+			{
+				settingsPath = settingsPath.Replace('\\', Path.DirectorySeparatorChar);
+				Directory.CreateDirectory(settingsPath);
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(ex.Message, LangRes[Module1.SelectedLanguage].GetString("ExceptionError"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+			}
+		}
 
 		//Button style (selected dark gray, not selected lighter gray)
 		public void App_SetSelectedMenuButtonColor(Button NewButton)

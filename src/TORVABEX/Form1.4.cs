@@ -1084,6 +1084,84 @@ namespace TORVABEX
         }
 
 
+        // The two wrappers below take the command as a managed string (see the command table in
+        // stubs/README.md) and pass it on as a zero-terminated char string.
+        public unsafe bool Printer_SendCommandStr(string CmdStr)
+        {
+            sbyte* pCmdStr = stackalloc sbyte[CmdStr.Length + 1];
+            SNMP_ConvertManagedStringToCharString(ref CmdStr, pCmdStr);
+            return Printer_SendCommand(pCmdStr);
+        }
+
+        public unsafe bool Printer_GetResponseStr(string CmdStr, ref string RespString)
+        {
+            sbyte* pCmdStr = stackalloc sbyte[CmdStr.Length + 1];
+            SNMP_ConvertManagedStringToCharString(ref CmdStr, pCmdStr);
+            bool Ret = Printer_GetResponse(ref RespString, 256, pCmdStr);
+            RespString = RespString.Trim();
+            return Ret;
+        }
+
+        //firmware version, e.g. "1.2"
+        public bool Printer_GetFirmwareVersion()
+        {
+            return Printer_GetResponseStr("udw.fw.version;", ref FirmwareVersionStr);
+        }
+
+        //firmware flow, e.g. "F3". A flow below F3 is old firmware, which takes margins of +-25.
+        public bool Printer_GetPrinterFlowRev()
+        {
+            int FlowNumber;
+
+            if (!Printer_GetResponseStr("udw.fw.flow;", ref FlowVersionStr))
+            {
+                return false;
+            }
+            Oldmargin = FlowVersionStr.StartsWith("F") && int.TryParse(FlowVersionStr.Substring(1), out FlowNumber) && (FlowNumber < 3);
+            return true;
+        }
+
+        //svn revision of the firmware, -1 when there is none
+        public int Printer_GetPrinterSvnRev()
+        {
+            string RespStr = "";
+            int Revision;
+
+            if (Printer_GetResponseStr("udw.fw.svn;", ref RespStr) && int.TryParse(RespStr, out Revision))
+            {
+                return Revision;
+            }
+            return -1;
+        }
+
+        public void Printer_GetMACAddress()
+        {
+            string RespStr = "";
+
+            if (Printer_GetResponseStr("udw.net.mac;", ref RespStr))
+                MacAddrLabel.Text = RespStr;
+            else
+                MacAddrLabel.Text = "?";
+        }
+
+        //IP address and subnet mask of the printer, asked over the current connection
+        public void Printer_GetIPAddress()
+        {
+            string RespStr = "";
+
+            PrinterIPLabel.Text = "";
+            PrinterSUBLabel.Text = "";
+            if (Printer_GetResponseStr("udw.net.ip;", ref RespStr))
+            {
+                string[] Fields = RespStr.Split(' ');
+                PrinterIPLabel.Text = Fields[0];
+                if (Fields.Length > 1)
+                {
+                    PrinterSUBLabel.Text = Fields[1];
+                }
+            }
+        }
+
         //Check whether machine state has changed
         public int Printer_WaitForStateChange(int CurrentState, int ExpectedState, uint TimeoutMilliSec)
         {

@@ -394,6 +394,14 @@ namespace TORVABEX
         }
 
         /// <summary>
+        /// Releases the managed resources of the form; Dispose(bool) calls it.
+        /// </summary>
+        private void DisposeManagedResources()
+        {
+            DisposeComponents();
+        }
+
+        /// <summary>
         /// Releases the designer-created components, such as the timers and the image list. The
         /// null check covers a form on which the designer added no components.
         /// </summary>

@@ -8,8 +8,6 @@ using System.IO.Ports;
 using System.Windows.Forms;
 using System.Resources;
 using System.Security.Principal;
-using WiFi;
-using IDeviceSDKConsole;
 
 namespace TORVABEX
 {
@@ -58,7 +56,7 @@ namespace TORVABEX
                 M_Ink_PartNumLabel.Text = "V-KD-TORVABEX-PM";
                 C_Ink_PartNumLabel.Text = "V-KD-TORVABEX-PC";
             }
-            else if (string.Equals(PrinterName, "NorrifeniFP36"))
+            else if (string.Equals(PrinterName, "PrintcomiFP36"))
             {
                 KY_PH_PartNumLabel.Text = "PC-IFP36-KY";
                 MC_PH_PartNumLabel.Text = "PC-IFP36-MC";
@@ -527,6 +525,63 @@ namespace TORVABEX
 
 
         /// <summary>
+        /// Read the left and top margins from the printer. The printer gives them in tenths,
+        /// "left,top", e.g. "42,49" for 4.2 and 4.9.
+        /// </summary>
+        public bool App_GetMarginsFromPrinter()
+        {
+            string RespStr = "";
+            bool returnValue = false;
+
+            LeftMarginValLabel.Text = "";
+            TopMarginValLabel.Text = "";
+            try
+            {
+                if (Printer_GetResponseStr("udw.margin.get;", ref RespStr))
+                {
+                    int index = RespStr.IndexOf(",", 0);
+                    float lMargin = int.Parse(RespStr.Substring(0, index)) / 10f;
+                    float tMargin = int.Parse(RespStr.Substring(index + 1)) / 10f;
+
+                    LeftMarginValLabel.Text = "" + lMargin.ToString("F1");
+                    TopMarginValLabel.Text = "" + tMargin.ToString("F1");
+                    LeftMarginUpDown.Value = (decimal)lMargin;
+                    TopMarginUpDown.Value = (decimal)tMargin;
+                    returnValue = true;
+                }
+            }
+            catch (Exception err)
+            {
+                MessageBox.Show(err.Message, LangRes[Module1.SelectedLanguage].GetString("ExceptionError"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+            return returnValue;
+        }
+
+        /// <summary>
+        /// Write the margins of the up-downs to the printer, in tenths: 1 the left margin, 2 the
+        /// top margin, 3 both. True when the printer took them.
+        /// </summary>
+        public bool App_SetMarginsToPrinter(int int_MarginSelect)
+        {
+            bool returnValue = true;
+
+            if ((int_MarginSelect == 1) || (int_MarginSelect == 3))
+            {
+                returnValue = Printer_SendCommandStr("udw.margin.set_left " + (int)(LeftMarginUpDown.Value * 10) + ";");
+            }
+            if (returnValue && ((int_MarginSelect == 2) || (int_MarginSelect == 3)))
+            {
+                returnValue = Printer_SendCommandStr("udw.margin.set_top " + (int)(TopMarginUpDown.Value * 10) + ";");
+            }
+            if (!returnValue)
+            {
+                MessageBox.Show(LangRes[Module1.SelectedLanguage].GetString("String_PrinterNotReady"), MessageBoxCaption);
+            }
+            return returnValue;
+        }
+
+
+        /// <summary>
         /// Save margin values into text file
         /// </summary>
         public void App_SaveMarginsToFile()
@@ -719,6 +774,180 @@ namespace TORVABEX
             // Only this caption is built from two parts, CompanyName followed by the localised
             // text.
             CopyrightLabel.Text = CompanyName + LangRes[Module1.SelectedLanguage].GetString("String_ZendanexCaptionLabel");
+        }
+
+
+        /// <summary>
+        /// Read the advanced settings from the printer, "pps,skew,preload,slowedge": PPS level
+        /// 1-4 or 0 for off, skew tolerance 1-100 or 0 for off, preload and slow edge detection 1
+        /// or 0.
+        /// </summary>
+        public bool App_ReadSettings()
+        {
+            string RespStr = "";
+
+            try
+            {
+                if (Printer_GetResponseStr("udw.settings.get;", ref RespStr))
+                {
+                    string[] Fields = RespStr.Split(',');
+                    int PPSLevel = int.Parse(Fields[0]);
+                    int SkewTolerance = int.Parse(Fields[1]);
+
+                    PPSCheckBox.Checked = (PPSLevel != 0);
+                    PPSComboBox.SelectedIndex = PPSLevel - 1;
+                    SkewToleranceCheckBox.Checked = (SkewTolerance != 0);
+                    if (SkewTolerance != 0)
+                    {
+                        SkewToleranceUpDown.Value = SkewTolerance;
+                    }
+                    PreloadCheckBox.Checked = (Fields[2] == "1");
+                    slowEdgeDetectionCheckbox.Checked = (Fields[3] == "1");
+                    return true;
+                }
+            }
+            catch (Exception err)
+            {
+                MessageBox.Show(err.Message, LangRes[Module1.SelectedLanguage].GetString("ExceptionError"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Write the advanced settings to the printer, in the form App_ReadSettings reads.
+        /// </summary>
+        public void App_WriteSettings()
+        {
+            int PPSLevel = PPSCheckBox.Checked ? PPSComboBox.SelectedIndex + 1 : 0;
+            int SkewTolerance = SkewToleranceCheckBox.Checked ? (int)SkewToleranceUpDown.Value : 0;
+
+            if (!Printer_SendCommandStr("udw.settings.set " + PPSLevel + "," + SkewTolerance + "," +
+                    (PreloadCheckBox.Checked ? 1 : 0) + "," + (slowEdgeDetectionCheckbox.Checked ? 1 : 0) + ";"))
+            {
+                MessageBox.Show(LangRes[Module1.SelectedLanguage].GetString("String_PrinterNotReady"), MessageBoxCaption);
+            }
+        }
+
+        /// <summary>
+        /// Service commands 1-8 of the Service tab: 1 printhead alignment, 2 Shelac, 3 printhead
+        /// service, 4 nozzle pattern, 5 network configuration page, 6 strong clean, 7 page count,
+        /// 8 spit on paper. The result goes into the service info box.
+        /// </summary>
+        public void App_ExecuteServiceCommands(int int_ServiceCommand)
+        {
+            string[] ServiceCommandStr = { "", "udw.service.apa;", "udw.service.shelac;", "udw.service.ph_service;",
+                "udw.service.nozzle_pattern;", "udw.service.nw_config_page;", "udw.service.strong_clean;",
+                "udw.service.page_count;", "udw.service.spit_on_paper;" };
+            string RespStr = "";
+
+            if (int_ServiceCommand == 7)
+            {
+                if (Printer_GetResponseStr(ServiceCommandStr[7], ref RespStr))
+                    ServiceInfoTextBox.Text = LangRes[Module1.SelectedLanguage].GetString("String_PageCount") + " " + RespStr;
+                else
+                    ServiceInfoTextBox.Text = LangRes[Module1.SelectedLanguage].GetString("String_PrinterNotReady");
+            }
+            else if (App_SendServiceCommand(ServiceCommandStr[int_ServiceCommand]) && (int_ServiceCommand == 1))
+            {
+                // The alignment prints and scans a page: wait until the printer is busy and then
+                // idle again, then ask for its result.
+                Cursor cursorSave = Cursor;
+                Cursor = Cursors.WaitCursor;
+                Printer_WaitForStateChange((int)MachState.IDLE, (int)MachState.PRINTING_REPORTS, 2000);
+                Printer_WaitForStateChange((int)MachState.PRINTING_REPORTS, (int)MachState.IDLE, 120000);
+                Cursor = cursorSave;
+                if (Printer_GetResponseStr("udw.service.apa_result;", ref RespStr) && int.TryParse(RespStr, out APA_ErrorCode))
+                {
+                    ServiceInfoTextBox.Text = LangRes[Module1.SelectedLanguage].GetString("String_APAResult") + " " + APA_ErrorCode;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sends a service or motor command and says in the service info box whether it was sent.
+        /// </summary>
+        public bool App_SendServiceCommand(string CmdStr)
+        {
+            bool Ret = Printer_SendCommandStr(CmdStr);
+
+            if (Ret)
+                ServiceInfoTextBox.Text = LangRes[Module1.SelectedLanguage].GetString("String_CommandSent") + " " + CmdStr;
+            else
+                ServiceInfoTextBox.Text = LangRes[Module1.SelectedLanguage].GetString("String_PrinterNotReady");
+            return Ret;
+        }
+
+        /// <summary>
+        /// Motor commands: 1 skew lift, 2 pinch lift, 3 pinch/skew reset, 4 motor stall recovery.
+        /// </summary>
+        public void App_SkewPinchMove(int int_MoveCommand)
+        {
+            string[] MoveCommandStr = { "", "udw.motor.skew_lift;", "udw.motor.pinch_lift;", "udw.motor.reset;", "udw.motor.stall_recover;" };
+
+            App_SendServiceCommand(MoveCommandStr[int_MoveCommand]);
+        }
+
+        /// <summary>
+        /// Sets the printer's IP address and subnet mask. Each must be four dot-separated decimal
+        /// numbers of at most 255; a malformed entry is refused and nothing is sent.
+        /// </summary>
+        public void App_SetIPandSub()
+        {
+            string IPStr = setIPTextBox.Text.Trim();
+            string SubStr = setSubTextBox.Text.Trim();
+
+            if (App_CheckIPString(IPStr) && App_CheckIPString(SubStr))
+            {
+                ChangeIP = IPStr;
+                ChangeSUBNET = SubStr;
+                if (Printer_SendCommandStr("udw.net.set_ip " + ChangeIP + " " + ChangeSUBNET + ";"))
+                {
+                    Printer_GetIPAddress();
+                }
+                else
+                {
+                    MessageBox.Show(LangRes[Module1.SelectedLanguage].GetString("String_PrinterNotReady"), MessageBoxCaption);
+                }
+            }
+            else
+            {
+                MessageBox.Show(LangRes[Module1.SelectedLanguage].GetString("String_InvalidIP"), MessageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+        }
+
+        public unsafe bool App_CheckIPString(string IPStr)
+        {
+            string[] Parts = IPStr.Split('.');
+            sbyte* pPartStr = stackalloc sbyte[4];
+
+            if (Parts.Length != 4)
+                return false;
+            foreach (string Part in Parts)
+            {
+                string PartStr = Part;
+                if ((PartStr.Length == 0) || (PartStr.Length > 3))
+                    return false;
+                SNMP_ConvertManagedStringToCharString(ref PartStr, pPartStr);
+                if ((valid_digit(pPartStr) == 0) || (int.Parse(PartStr) > 255))
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Opens the web address of the contact page in the browser.
+        /// </summary>
+        public void App_OpenWebLink()
+        {
+            try
+            {
+                System.Diagnostics.Process.Start("http://" + WebLinkLabel.Text);
+                WebLinkLabel.LinkVisited = true;
+            }
+            catch (Exception err)
+            {
+                MessageBox.Show(err.Message, LangRes[Module1.SelectedLanguage].GetString("ExceptionError"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
         }
 
 
