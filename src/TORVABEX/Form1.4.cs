@@ -878,11 +878,11 @@ namespace TORVABEX
                         }
                     }
                 }
-                // True only for the supported name. The serial stays "" when the reply has no SN
-                // field.
+                // True only for the supported name, which is handed back: every caller lists it
+                // as "name > address".
                 if (string.Equals(PrinterName, "PrintcomiFP36"))
                 {
-                    str_PrinterSerialNumParam = string.Copy(PrinterSerialNumStr);
+                    str_PrinterSerialNumParam = string.Copy(PrinterName);
                     success = true;
                 }
             }

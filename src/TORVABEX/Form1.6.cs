@@ -69,13 +69,14 @@ namespace TORVABEX
             }
         }
 
-        // The user chose another USB printer: take it and save it.
+        // The user chose another USB printer: take it, save it and read its name.
         public void USB_PrinterSelectionChanged()
         {
             if (USBPrinterListComboBox.SelectedIndex >= 0)
             {
                 UserSelectedUSBPrinterStr = USBPrinterListComboBox.Text;
                 App_SavePortSettingsToDisc();
+                Printer_GetPrinterName(true);
                 LeftMarginValLabel.Text = "x.x";
                 TopMarginValLabel.Text = "y.y";
             }
