@@ -13,6 +13,7 @@ import signal
 import socket
 import socketserver
 import struct
+import subprocess
 import sys
 import threading
 import tty
@@ -206,23 +207,32 @@ def snmp_answer(printer, data):
 
 
 def serve_snmp(printer, opts):
-    s = socket.socket(socket.AF_INET, socket.SOCK_DGRAM)
-    s.setsockopt(socket.SOL_SOCKET, socket.SO_REUSEADDR, 1)
+    def bound(address):
+        s = socket.socket(socket.AF_INET, socket.SOCK_DGRAM)
+        s.setsockopt(socket.SOL_SOCKET, socket.SO_REUSEADDR, 1)
+        s.bind((address, 161))
+        return s
+
+    # Answers always leave from the printer's own address, also those to a scan.
+    own = bound(opts.address)
     if opts.scan:
-        s.bind(("0.0.0.0", 161))
+        scan = bound("0.0.0.0")
         mreq = struct.pack("4s4s", socket.inet_aton(MULTICAST_GROUP), socket.inet_aton(opts.address))
-        s.setsockopt(socket.IPPROTO_IP, socket.IP_ADD_MEMBERSHIP, mreq)
-    else:
-        s.bind((opts.address, 161))
+        scan.setsockopt(socket.IPPROTO_IP, socket.IP_ADD_MEMBERSHIP, mreq)
+        threading.Thread(target=answer_snmp, args=(printer, scan, own), daemon=True).start()
+    answer_snmp(printer, own, own)
+
+
+def answer_snmp(printer, listener, own):
     while True:
-        data, peer = s.recvfrom(8192)
+        data, peer = listener.recvfrom(8192)
         try:
             oid, answer = snmp_answer(printer, data)
         except (IndexError, ValueError):
             continue
         if answer:
             print("[%s] snmp %s: GET %s" % (printer.name, peer[0], oid), flush=True)
-            s.sendto(answer, peer)
+            own.sendto(answer, peer)
 
 
 # ---- commands on TCP 9100 and USB ----
@@ -274,6 +284,7 @@ def serve_usb(printer, path):
 def main():
     p = argparse.ArgumentParser(description=__doc__.splitlines()[0])
     p.add_argument("--address", default="127.0.0.1", help="the printer's own IP address (TCP and SNMP bind to it)")
+    p.add_argument("--interface", metavar="DEV", help="put the address on DEV while running: a stopped printer is off the network")
     p.add_argument("--scan", action="store_true", help="answer SNMP on all addresses: broadcast and multicast scans too")
     p.add_argument("--usb", metavar="PATH", help="offer a USB printer as a pty linked at PATH, e.g. /dev/usb/lp0")
     p.add_argument("--serial", default="CN7A000001")
@@ -292,9 +303,11 @@ def main():
 
     signal.signal(signal.SIGTERM, lambda *args: sys.exit(0))
     printer = Printer(opts)
-    socketserver.ThreadingTCPServer.allow_reuse_address = True
-    socketserver.ThreadingTCPServer.daemon_threads = True
-    server = socketserver.ThreadingTCPServer((opts.address, 9100), TCPHandler)
+    if opts.interface:
+        subprocess.run(["ip", "addr", "add", opts.address + "/24", "dev", opts.interface], check=True)
+    # One connection at a time, so that commands are carried out in the order they come.
+    socketserver.TCPServer.allow_reuse_address = True
+    server = socketserver.TCPServer((opts.address, 9100), TCPHandler)
     server.printer = printer
     threading.Thread(target=serve_snmp, args=(printer, opts), daemon=True).start()
     if opts.usb:
@@ -307,6 +320,8 @@ def main():
     finally:
         if opts.usb and os.path.islink(opts.usb):
             os.remove(opts.usb)
+        if opts.interface:
+            subprocess.run(["ip", "addr", "del", opts.address + "/24", "dev", opts.interface])
 
 
 if __name__ == "__main__":

@@ -713,6 +713,7 @@ namespace TORVABEX
             this.label1.Size = new System.Drawing.Size(60, 20);
             this.label1.Text = "Value:";
             this.SkewToleranceUpDown.Enabled = false;
+            this.SkewToleranceUpDown.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.SkewToleranceUpDown.Location = new System.Drawing.Point(290, 24);
             this.SkewToleranceUpDown.Size = new System.Drawing.Size(80, 22);
             this.PreloadCheckBox.Location = new System.Drawing.Point(25, 170);
