@@ -103,7 +103,7 @@ namespace TORVABEX
 
             DevIDBufferStr = "";
             SNMP_ConvertManagedStringToCharString(ref CmdStr, pCmdStr);
-            if (RefreshUSBPort() && USB_WriteCommandBytes(pCmdStr))
+            if (USB_WriteCommandBytes(pCmdStr))
             {
                 Len = USB_ReadBytes(pDevID, 1024);
                 if (Len > 0)
