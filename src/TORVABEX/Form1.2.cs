@@ -82,7 +82,7 @@ namespace TORVABEX
                     s.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastLoopback, 0);
                     s.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.DontRoute, false);
                     s.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, true);
-                    s.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.ReuseAddress, 4);
+                    s.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, 4);
                     s.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastTimeToLive, 4);
 
                     IPEndPoint sendIPEndPoint = new IPEndPoint(IPAddress.Parse(str_DeviceIPAddr), 161);
@@ -574,7 +574,7 @@ namespace TORVABEX
                         if (Length != 0)
                         {
                             s.SendTimeout = 200;
-                            Length = s.Send(TempBuf);
+                            Length = s.Send(TempBuf, Length, SocketFlags.None);
                             Ok = true;
                         }
                     }
@@ -638,7 +638,7 @@ namespace TORVABEX
 
                              do
                              {
-                                   RecCount = s.Receive(TempBuf);
+                                   RecCount = s.Receive(TempBuf, ql, TempBuf.Length - ql, SocketFlags.None);
                                    ql = RecCount + ql;
                                    if(s.Available == 0)
                                       break;
@@ -773,7 +773,7 @@ namespace TORVABEX
                             if (Length != 0)
                             {
                                 s.SendTimeout = 200;
-                                RecCount = s.Send(RespCmdBuf);
+                                RecCount = s.Send(RespCmdBuf, Length, SocketFlags.None);
                             }
                         }
                         if (ReadSize != 0)

@@ -175,7 +175,7 @@ namespace TORVABEX
 								var Recv_Sender = (IPEndPoint)anyEP;
 
 								//decode received buffer to string, save it and corresponding IP address in array
-								SrvlocRecvPayloadArray[SrvlocCounter] = encoding.GetString(RecvBuffer);
+								SrvlocRecvPayloadArray[SrvlocCounter] = encoding.GetString(RecvBuffer, 0, iReturn);
 								str_SrvlocReplyIPArray[SrvlocCounter] = Recv_Sender.Address.ToString();
 								SrvlocCounter++;
 							}
@@ -468,7 +468,7 @@ namespace TORVABEX
 				sender.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.DontRoute, false);
 				// Broadcast must be enabled, otherwise SendTo to a broadcast address fails.
 				sender.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, true);
-				sender.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.ReuseAddress, 4);
+				sender.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, 4);
 				// A TTL of 4 limits how many routers the multicast query can cross.
 				sender.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastTimeToLive, 4);
 				/*UDP MultiCast 224.0.1.60 */
@@ -915,10 +915,8 @@ namespace TORVABEX
 			// exclude wrong devIDs
 			if(!String.IsNullOrEmpty(DevIDBufferStr))
 			{
-				// Only the first four characters of PrinterDevIDStr are searched, so anything not
-				// starting with "MFG:" clears the returned ID. A PrinterDevIDStr shorter than four
-				// characters makes IndexOf throw.
-				if(PrinterDevIDStr.IndexOf("MFG:",0,4) == -1)
+				// Anything not starting with "MFG:" clears the returned ID, a shorter one too.
+				if(!PrinterDevIDStr.StartsWith("MFG:"))
 				{
 					DevIDBufferStr = "";
 				}

@@ -109,9 +109,9 @@ namespace TORVABEX
                                 l = 1;
                                 break;
                             }
-                            // A culture-sensitive substring match: every line containing the entry
-                            // anywhere is dropped, including duplicates.
-                            if ((s2.IndexOf(string_DeleteEntry) == -1))
+                            // Every line whose part before the colon is the entry is dropped,
+                            // including duplicates.
+                            if (!s2.StartsWith(string_DeleteEntry + ":", StringComparison.Ordinal))
                             {
                                 // At most 50 lines can be kept. A 51st throws before the writer is
                                 // opened, the message is shown and the file stays as it was.

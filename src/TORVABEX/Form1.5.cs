@@ -40,7 +40,7 @@ namespace TORVABEX
         public void MainTabControl_DrawItem(object sender, DrawItemEventArgs e)
         {
             Brush TabTextBrush;
-            Brush TabBackgroundBrush;
+            Brush TabBackgroundBrush = null;
 
             TabPage page = MainTabControl.TabPages[e.Index];
 
@@ -95,7 +95,13 @@ namespace TORVABEX
             stringFlags.LineAlignment = StringAlignment.Center;
 
             RectangleF tabTextArea = (RectangleF)r;
-            g.DrawString(page.Text, tabFont, TabTextBrush, tabTextArea, new StringFormat(stringFlags));
+            g.DrawString(page.Text, tabFont, TabTextBrush, tabTextArea, stringFlags);
+
+            TabTextBrush.Dispose();
+            if (TabBackgroundBrush != null)
+                TabBackgroundBrush.Dispose();
+            tabFont.Dispose();
+            stringFlags.Dispose();
         }
 
         /// <summary>

@@ -80,8 +80,8 @@ namespace TORVABEX
                 MC_PH_PartNumLabel.Text = "PH1000-PMC-DI";
                 K_Ink_PartNumLabel.Text = "DC-800BK";
                 Y_Ink_PartNumLabel.Text = "DC-810Y";
-                M_Ink_PartNumLabel.Text = "DC-810Y";
-                C_Ink_PartNumLabel.Text = "DC-810Y";
+                M_Ink_PartNumLabel.Text = "DC-810M";
+                C_Ink_PartNumLabel.Text = "DC-810C";
             }
             else if (string.Equals(PrinterName, "WELMETOSDP820"))
             {
@@ -643,10 +643,10 @@ namespace TORVABEX
                                 break;
                             }
 
-                            // A line is replaced when it contains the application name anywhere,
-                            // not only in the part before the colon. Every such line gets the new
-                            // margins, and all other lines are kept in their original order.
-                            if (buffer.IndexOf(appName) == -1)
+                            // A line is replaced when the part before its colon is the application
+                            // name. Every such line gets the new margins, and all other lines are
+                            // kept in their original order.
+                            if (!buffer.StartsWith(appName + ":", StringComparison.Ordinal))
                             {
                                 arrayX[fileIndexLocal] = buffer;
                                 fileIndexLocal++;

@@ -226,6 +226,11 @@ namespace TORVABEX.Tests
                 app.Form.App_DisplayPrinterStatusInfo();
                 Assert.Equal("Fehlt", app.Text("KInkHealthLabel"));
                 Assert.Equal("Kein Medium." + nl + "Nicht zugelassene Tinte: K Y" + nl, app.Text("PrinterErrorInfoLabel"));
+
+                app.Form.PrinterName = "WELMETOSDP810";                    // each ink its own part
+                app.Form.App_DisplayPrinterStatusInfo();
+                Assert.Equal(new[] { "DC-800BK", "DC-810C", "DC-810M", "DC-810Y" },
+                    new[] { "K", "C", "M", "Y" }.Select(ink => app.Text(ink + "_Ink_PartNumLabel")));
             }
         }
 
@@ -328,6 +333,18 @@ namespace TORVABEX.Tests
                 Assert.Equal("Poster:25,-15", app.ReadSetting("PrintcomiFP36_CN7A000001.txt").Trim());
                 app.Get<NumericUpDown>("LeftMarginUpDown").Value = 3.0m;
                 app.Call("AppListSaveButton_Click");
+                Assert.Equal("Poster:30,-15", app.ReadSetting("PrintcomiFP36_CN7A000001.txt").Trim());
+
+                // a name inside another name keeps an entry of its own, and is deleted alone
+                app.Get<CheckBox>("ApplistEditCheckBox").Checked = true;
+                app.Get<ComboBox>("AppListEditComboBox").Text = "Post";
+                app.Call("AppListAddButton_Click");
+                app.Get<ComboBox>("AppListSaveComboBox").SelectedItem = "Post";
+                app.Call("AppListSaveButton_Click");
+                Assert.Equal("Poster:30,-15\nPost:30,-15", app.ReadSetting("PrintcomiFP36_CN7A000001.txt").Trim().Replace("\r", ""));
+                app.Get<CheckBox>("ApplistEditCheckBox").Checked = true;
+                app.Get<ComboBox>("AppListEditComboBox").SelectedItem = "Post";
+                app.Call("AppListDeleteButton_Click");
                 Assert.Equal("Poster:30,-15", app.ReadSetting("PrintcomiFP36_CN7A000001.txt").Trim());
 
                 app.Get<RadioButton>("AppRadioButton").Checked = true;
