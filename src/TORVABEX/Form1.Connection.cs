@@ -237,7 +237,6 @@ namespace TORVABEX
 		public void Eth_ScanPrinters()
 		{
 			bool PollTimerWasEnabled = false;
-			bool True = true;
 			int Printer_IP_Counter;                 // # of discovered Printers.
 			int j;                              // Counter only.
 			// Sized to match the 8092-entry cap in Eth_SNMPDiscoverPrinterBroadcast, which can
@@ -261,19 +260,19 @@ namespace TORVABEX
 				Application.DoEvents();
 
 				//Disable Timer
-				if (DevIDPollTimer.Enabled == True)
+				if (DevIDPollTimer.Enabled)
 				{
 					PollTimerWasEnabled = true;
 					DevIDPollTimer.Enabled = false;
 				}
 
 				// SNMP Printer Discovery (1 = multicast, 2 = broadcast)
-				if (BroadcastRadioButton.Checked == True)
+				if (BroadcastRadioButton.Checked)
 				{
 					MessageBox.Show("SNMP printer discovery: Port 161 (UDP/IP), Broadcast address: 255.255.255.255");
 					Printer_IP_Counter = Eth_SNMPDiscoverPrinterBroadcast(discoverPrinter_IP_Address_Array, 2);
 				}
-				else if(MulticastRadioButton.Checked == True)
+				else if(MulticastRadioButton.Checked)
 				{
 					MessageBox.Show("SNMP printer discovery: Port 161 (UDP/IP), Multicast address: 224.0.1.60"); 
 					Printer_IP_Counter = Eth_SNMPDiscoverPrinterBroadcast(discoverPrinter_IP_Address_Array, 1);
@@ -292,7 +291,7 @@ namespace TORVABEX
 						// Every responder is asked for its name, and only addresses passing the
 						// check are listed, as "name > ip".
 						bool ret_num = Printer_EthReadPrinterNameAndCheckForTORVABEX(discoverPrinter_IP_Address_Array[j], ref PrinterName);
-						if (ret_num == True)
+						if (ret_num)
 						{
 							EthSelectComboBox.Items.Add(PrinterName + " > " + discoverPrinter_IP_Address_Array[j]);
 						}
@@ -589,12 +588,11 @@ namespace TORVABEX
 		[return: MarshalAs(UnmanagedType.U1)]
 		public unsafe bool Socket_SendPCLFile(byte* DataBuff, int DataByteSize)
 		{
-			const bool True = true;
 			const int PRINT_PORT = 9100;
 			Socket clientRequest = null;
 			IntPtr pSourceStructMemory;
 			byte[] DataBuffArray;
-			bool ReturnValue = True;		// set default return value to success
+			bool ReturnValue = true;		// set default return value to success
 
 			// A negative DataByteSize throws here, outside the try, so the exception reaches the
 			// caller instead of returning false.
@@ -611,7 +609,7 @@ namespace TORVABEX
 					IPAddress ip = IPAddress.Parse(SNMPAgentIPAddressStr);
 					clientRequest.Connect(ip, PRINT_PORT);
 
-					if (clientRequest.Connected == True)
+					if (clientRequest.Connected)
 					{
 						pSourceStructMemory = (IntPtr)DataBuff;
 						Marshal.Copy(pSourceStructMemory, DataBuffArray, 0, DataByteSize);
@@ -634,7 +632,7 @@ namespace TORVABEX
 				if(clientRequest != null)
 				{ 
 					// Shutdown is called only on a connected socket, because it throws otherwise.
-					if (clientRequest.Connected == True)
+					if (clientRequest.Connected)
 					{
 						clientRequest.Shutdown(SocketShutdown.Both);
 					}
@@ -651,16 +649,15 @@ namespace TORVABEX
 		[return: MarshalAs(UnmanagedType.U1)]
 		public Boolean App_RefreshPrinterPort()
 		{
-			const bool True = true;
 			bool PrinterPingOK = false;
 
 			// If neither radio button is checked, PrinterPingOK stays false and the port is shown
 			// as disconnected.
-			if (USBRadioButton.Checked == True)
+			if (USBRadioButton.Checked)
 			{
 				PrinterPingOK = RefreshUSBPort();
 			}
-			else if (EthRadioButton.Checked == True)
+			else if (EthRadioButton.Checked)
 			{
 				PrinterPingOK = Socket_PingPrinter();
 			}
@@ -708,16 +705,14 @@ namespace TORVABEX
 		// - Display the USB or NW logo with/without a green/red dot to indicate connection.
 		public void App_ShowPortConnectionLogo([MarshalAs(UnmanagedType.U1)] bool PrinterConnection)
 		{
-			const bool True = true;
-
-			if (USBRadioButton.Checked == True)
+			if (USBRadioButton.Checked)
 			{
 				EthGroupBox.Enabled = false;
 				USBGroupBox.Enabled = true;
 				
 				TCPDisconnectedPic.Visible = false;
 				TCPConnectedPic.Visible = false;
-				if (PrinterConnection == True)
+				if (PrinterConnection)
 				{
 					USBDisconnectedPic.Visible = false;
 					USBConnectedPic.Visible =true;
@@ -733,7 +728,7 @@ namespace TORVABEX
 					Application.DoEvents();
 				}
 			}
-			else if (EthRadioButton.Checked == True)
+			else if (EthRadioButton.Checked)
 			{
 				USBGroupBox.Enabled = false;
 				EthGroupBox.Enabled = true;
@@ -747,7 +742,7 @@ namespace TORVABEX
 				else
 				{ EthSelectFromListLabel.Visible = false; }
 
-				if (PrinterConnection == True)
+				if (PrinterConnection)
 				{
 					TCPDisconnectedPic.Visible = false;
 					TCPConnectedPic.Visible = true;
@@ -773,7 +768,6 @@ namespace TORVABEX
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool App_UpdateDevIDStatus()
 		{
-			const bool True = true;
 			bool ReturnValue = false;
 
 			//
@@ -782,7 +776,7 @@ namespace TORVABEX
 			// Note that this only updates the corresponding class memebers (e.g.,
 			// PrinterName & MSSTAT), but not the user interface.
 			//
-			if (App_RefreshPrinterPort() == True)
+			if (App_RefreshPrinterPort())
 			{
 				//
 				// Get the printer name from the device ID.
@@ -793,7 +787,7 @@ namespace TORVABEX
 				if (!String.IsNullOrEmpty(PrinterDevIDStr))
 				{
 					Printer_GetPrinterName(false);
-					if (Printer_DetectSupportedPrinter() == True)
+					if (Printer_DetectSupportedPrinter())
 					{
 						Printer_GetPrinterMS(false);
 						Printer_GetPrintheadStatus(false);
@@ -807,14 +801,12 @@ namespace TORVABEX
 
 		public void App_DevIDPollEventHandler()
 		{
-			const bool True = true;
-
 			Application.DoEvents();	// always allow responses to other events
 			// The timer is off while this handler runs, so a slow query cannot trigger re-entrant
 			// ticks through DoEvents. It is re-enabled at the end.
 			DevIDPollTimer.Enabled = false;
 
-			if (App_UpdateDevIDStatus() == True)
+			if (App_UpdateDevIDStatus())
 			{
 				if (Printer_MachineState == 0)
 				{
@@ -900,14 +892,13 @@ namespace TORVABEX
 		// - Returns an error code with a value of 0 on success or undefined in case of an error.
 		public int GetDeviceID(ref string DevIDBufferStr)
 		{
-			const bool True = true;
 			int iError = 0;		// return value
 
-			if (USBRadioButton.Checked == True)
+			if (USBRadioButton.Checked)
 			{
 				iError = USB_GetDeviceID(ref DevIDBufferStr);
 			}
-			else if(EthRadioButton.Checked == True)
+			else if(EthRadioButton.Checked)
 			{
 				iError = SNMP_GetDeviceID(ref DevIDBufferStr, SNMPAgentIPAddressStr);
 			}
@@ -932,13 +923,11 @@ namespace TORVABEX
 		//   being steady, we switch it on and off as long as this function is called.
 		public void App_MSBlinking()
 		{
-			const bool True = true;
-
 			// The timer is restarted so the 500 ms interval counts from this toggle, giving one
 			// on/off cycle per second.
 			MSBlinkTimer.Enabled = false;
 
-			if (PrinterMSLabel.Visible == (bool)True)
+			if (PrinterMSLabel.Visible)
 			{
 				PrinterMSLabel.Visible = false;
 			}

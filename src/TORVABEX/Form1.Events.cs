@@ -149,7 +149,6 @@ namespace TORVABEX
         /// </summary>
         private void Form1_Load(object sender, EventArgs e)
         {
-            bool boolval = true;
             System.Drawing.Point pos;
 
             /* Due to designer issues with tab location, set the loation here again */
@@ -208,14 +207,14 @@ namespace TORVABEX
                 PreConfiguredPrintersDropDown.Items.Add(printer);
             }
 
-            if (USBRadioButton.Checked == boolval)
+            if (USBRadioButton.Checked)
             {
                 EnumerateMultiUSBPorts(true);
                 Printer_GetPrinterName(true);
                 Printer_GetIPAddress();
             }
 
-            else if (EthRadioButton.Checked == boolval)
+            else if (EthRadioButton.Checked)
             {
                 Eth_AutoConnectEthDevice();
             }
@@ -327,11 +326,9 @@ namespace TORVABEX
 
         private void ApplistEditCheckBox_CheckedChanged(object sender, EventArgs e)
         {
-            bool boolval = true;
-
             // DropDown lets the user type a new application name, and DropDownList limits the
             // choice to existing entries.
-            if (ApplistEditCheckBox.Checked == boolval)
+            if (ApplistEditCheckBox.Checked)
             {
                 ApplistComboEditPanel.Visible = true;
                 MarginListCreateLabel.Visible = true;
@@ -502,9 +499,7 @@ namespace TORVABEX
 
         private void PrinterRadioButton_CheckedChanged(object sender, EventArgs e)
         {
-            bool boolval = true;
-
-            if (PrinterRadioButton.Checked == boolval)
+            if (PrinterRadioButton.Checked)
             {
                 AppMarginPanel.Visible = false;
             }
@@ -521,9 +516,7 @@ namespace TORVABEX
 
         private void AppRadioButton_CheckedChanged(object sender, EventArgs e)
         {
-            bool boolval = true;
-
-            if (AppRadioButton.Checked == boolval)
+            if (AppRadioButton.Checked)
             {
                 AppMarginPanel.Visible = true;
             }
@@ -538,16 +531,15 @@ namespace TORVABEX
 
         private void MarginReadButton_Click(object sender, EventArgs e)
         {
-            bool boolval = true;
             bool ret = false;
             int MAXVALUE = 25;
             int MINVALUE = -25;
 
-            if (AppRadioButton.Checked == boolval)
+            if (AppRadioButton.Checked)
             {
                 ret = App_LoadMarginsFromFile(true);
             }
-            else if (PrinterRadioButton.Checked == boolval)
+            else if (PrinterRadioButton.Checked)
             {
                 ret = App_GetMarginsFromPrinter();
             }
@@ -564,7 +556,7 @@ namespace TORVABEX
                 LeftMarginUpDown.Minimum = (decimal)MINVALUE;
             }
             // Next appears only after a successful read.
-            if (ret == boolval)
+            if (ret)
             {
                 NextButton.Visible = true;
             }
@@ -657,10 +649,8 @@ namespace TORVABEX
 
         private void MarginWriteButton_Click(object sender, EventArgs e)
         {
-            bool boolval = true;
-
             // As with reading, Next appears only when the write succeeds.
-            if (App_SetMarginsToPrinter(3) == boolval)
+            if (App_SetMarginsToPrinter(3))
             {
                 NextButton.Visible = true;
             }

@@ -355,7 +355,6 @@ namespace TORVABEX
         public void Eth_ScanPrintersUsingPing()
         {
             Boolean TimerEnabled = false;
-            Boolean bTRUE = true;
             int i, FoundPrintersCnt, IPAddrLowByte;
             String[] PrinterIPAddStr = new String[256];
             String LocalIPAddrAndSubnetStr = null;
@@ -375,7 +374,7 @@ namespace TORVABEX
 
             try
             {
-                if (DevIDPollTimer.Enabled == bTRUE)
+                if (DevIDPollTimer.Enabled)
                 {
                     TimerEnabled = true;
                     DevIDPollTimer.Enabled = false;
@@ -404,7 +403,7 @@ namespace TORVABEX
                     {
                         Application.DoEvents();
                         IPDeviceAddrStr = OffSetStr + Convert.ToString(IPAddrLowByte);
-                        if (Socket_PingDeviceIP(IPDeviceAddrStr) == bTRUE)
+                        if (Socket_PingDeviceIP(IPDeviceAddrStr))
                         {
                             FoundPrintersCnt++;
                             PrinterIPAddStr[FoundPrintersCnt] = IPDeviceAddrStr;
@@ -416,10 +415,10 @@ namespace TORVABEX
                     {
                         for (i = 0; i <= FoundPrintersCnt; i++)
                         {
-                            if (Socket_DiscoverPrinter(ref PrinterIPAddStr[i]) == bTRUE)
+                            if (Socket_DiscoverPrinter(ref PrinterIPAddStr[i]))
                             {
                                  Application.DoEvents();
-                                   if (Printer_EthReadPrinterNameAndCheckForTORVABEX(PrinterIPAddStr[i], ref NameStr) == bTRUE)
+                                   if (Printer_EthReadPrinterNameAndCheckForTORVABEX(PrinterIPAddStr[i], ref NameStr))
                                    {
                                        EthSelectComboBox.Items.Add(NameStr + " > " + PrinterIPAddStr[i]);
                                    }
@@ -448,7 +447,7 @@ namespace TORVABEX
             finally
             {
 
-                if (TimerEnabled == bTRUE)
+                if (TimerEnabled)
                 {
                     DevIDPollTimer.Enabled = true;
                 }
@@ -461,22 +460,21 @@ namespace TORVABEX
         public void Eth_AutoConnectEthDevice()
         {
             Boolean TimerEnabled = false;
-            Boolean bTRUE = true;
             String DeviceTypeStr = null;
             try
             {
-                if (DevIDPollTimer.Enabled == bTRUE)
+                if (DevIDPollTimer.Enabled)
                 {
                     TimerEnabled = true;
                     DevIDPollTimer.Enabled = false;
                 }
                 if (!String.IsNullOrEmpty(SNMPAgentIPAddressStr))
                 {
-                    if (Socket_PingDeviceIP(SNMPAgentIPAddressStr) == bTRUE)
+                    if (Socket_PingDeviceIP(SNMPAgentIPAddressStr))
                     {
                         if (EthSelectComboBox.SelectedIndex == -1)
                         {
-                            if (Printer_EthReadPrinterNameAndCheckForTORVABEX(SNMPAgentIPAddressStr, ref DeviceTypeStr) == bTRUE)
+                            if (Printer_EthReadPrinterNameAndCheckForTORVABEX(SNMPAgentIPAddressStr, ref DeviceTypeStr))
                             {
                                 EthSelectComboBox.Items.Add(DeviceTypeStr + " > " + SNMPAgentIPAddressStr);
                                 EthSelectComboBox.SelectedIndex = 0;
@@ -494,7 +492,7 @@ namespace TORVABEX
             finally
             {
 
-                if (TimerEnabled == bTRUE)
+                if (TimerEnabled)
                 {
                     DevIDPollTimer.Enabled = true;
                 }
@@ -506,7 +504,6 @@ namespace TORVABEX
         public void Eth_ConnectSelectedEthDevice()
         {
             Boolean TimerEnabled = false;
-            Boolean bTRUE = true;
             String IPAddrStr;
             String ComboText;
             int delimiter;
@@ -514,7 +511,7 @@ namespace TORVABEX
             {
                 try
                 {
-                    if (DevIDPollTimer.Enabled == bTRUE)
+                    if (DevIDPollTimer.Enabled)
                     {
                         TimerEnabled = true;
                         DevIDPollTimer.Enabled = false;
@@ -528,7 +525,7 @@ namespace TORVABEX
                             IPAddrStr = ComboText.Substring(delimiter + 1).Trim();
                             if (!String.IsNullOrEmpty(IPAddrStr))
                             {
-                                if (Socket_PingDeviceIP(IPAddrStr) == bTRUE)
+                                if (Socket_PingDeviceIP(IPAddrStr))
                                 {
                                     SNMPAgentIPAddressStr = IPAddrStr;
                                     App_SavePortSettingsToDisc();
@@ -546,7 +543,7 @@ namespace TORVABEX
                 }
                 finally
                 {
-                    if (TimerEnabled == bTRUE)
+                    if (TimerEnabled)
                     {
                         DevIDPollTimer.Enabled = true;
                     }

@@ -318,7 +318,6 @@ namespace TORVABEX
 
         public void App_ManualPrinterIPConnect()
         {
-            const bool True = true;
             string ManuallySelectedPrinterIpStr;
             string PrinterNameStr = null;
 
@@ -334,7 +333,7 @@ namespace TORVABEX
             // Empty or whitespace-only input does nothing.
             if (!(string.IsNullOrEmpty(ManuallySelectedPrinterIpStr)))
             {
-                if (Printer_EthReadPrinterNameAndCheckForTORVABEX(ManuallySelectedPrinterIpStr, ref PrinterNameStr) == True)
+                if (Printer_EthReadPrinterNameAndCheckForTORVABEX(ManuallySelectedPrinterIpStr, ref PrinterNameStr))
                 {
                     EthSelectFromListLabel.Visible = true;
                     EthSelectComboBox.Items.Clear();
@@ -357,12 +356,11 @@ namespace TORVABEX
             // Returns the machine state as a number and updates the state label, error text, error
             // beep and blink timer. If there is no device ID string, nothing is parsed or shown,
             // and 239 is returned unchanged.
-            bool True = true;
             int Ms = 239;
             Color SecondColor;
             Color FirstColor;
 
-            if (ReadDevID == True)
+            if (ReadDevID)
             {
                 GetDeviceID(ref PrinterDevIDStr);
             }
@@ -600,10 +598,9 @@ namespace TORVABEX
             // closing ';'. PrinterName is manufacturer and model joined with no separator; for
             // example, "MFG:Acme;MDL:X1;" gives "AcmeX1". That name and the serial also form the
             // margin file name.
-            const bool True = true;
             int i;
 
-            if (ReadDevID == True)
+            if (ReadDevID)
             {
                 GetDeviceID(ref PrinterDevIDStr);
             }
@@ -683,10 +680,9 @@ namespace TORVABEX
         //check printhead status
         public bool Printer_GetPrintheadStatus(bool ReadDevID)
         {
-            const bool True = true;
             bool Return = true;
 
-            if (ReadDevID == True)
+            if (ReadDevID)
             {
                 GetDeviceID(ref PrinterDevIDStr);
             }
@@ -893,11 +889,10 @@ namespace TORVABEX
         //get OEM Status
         public bool Printer_GetOEMDevStatus(bool WaitForIdle, bool ReadDevID)
         {
-            bool True = true;
             int i;
             string ResultStr;
 
-            if (ReadDevID == True)
+            if (ReadDevID)
             {
                 GetDeviceID(ref PrinterDevIDStr);
             }
@@ -999,8 +994,6 @@ namespace TORVABEX
             // Sends only when the port refresh succeeds, the printer is the supported model and a
             // fresh read reports state 0. Otherwise, or when neither connection button is checked,
             // it returns false without writing.
-            const bool True = true;
-            
             bool Ret = false;
 
             if (App_RefreshPrinterPort() && Printer_DetectSupportedPrinter())
@@ -1010,12 +1003,12 @@ namespace TORVABEX
                 if (Printer_MachineState == 0) // idle
                 {
                     //USB is the default type for a printer connection
-                    if (USBRadioButton.Checked == True)
+                    if (USBRadioButton.Checked)
                     {
                         Ret = USB_WriteCommandBytes(CmdStr);
                     }
                     //if printer is connected via ethernet then use the following to write to printer via TCP sockets
-                    else if (EthRadioButton.Checked == True)
+                    else if (EthRadioButton.Checked)
                     {
                         Ret = Socket_TCPSendData(CmdStr);
                     }
@@ -1027,7 +1020,6 @@ namespace TORVABEX
 
         public unsafe bool Printer_GetResponse(ref string RespString, int ExpectedSize, sbyte* RespCmdStr)
         {
-            const bool True = true;
             byte* ReadBuffer;
             int Ret;
 
@@ -1041,7 +1033,7 @@ namespace TORVABEX
             if (App_RefreshPrinterPort() && Printer_DetectSupportedPrinter())
             {
                 Ret = 0;
-                if (USBRadioButton.Checked == True)
+                if (USBRadioButton.Checked)
                 {
                     // A null command means a plain read of data that is already pending.
                     if (RespCmdStr != null)
@@ -1049,7 +1041,7 @@ namespace TORVABEX
                         // Over USB the read happens only after the command was written.
                         // Printer_SendCommand refuses unless the printer is idle, so a busy
                         // printer yields false and nothing is read.
-                        if (True == Printer_SendCommand(RespCmdStr))
+                        if (Printer_SendCommand(RespCmdStr))
                         {
                             Ret = USB_ReadBytes(ReadBuffer, (uint)ExpectedSize);
                         }
@@ -1059,7 +1051,7 @@ namespace TORVABEX
                         Ret = USB_ReadBytes(ReadBuffer, (uint)ExpectedSize);
                     }
                 }
-                else if (EthRadioButton.Checked == True)
+                else if (EthRadioButton.Checked)
                 {
                     Ret = Socket_TCPGetPrinterResponse(ReadBuffer, (uint)ExpectedSize, RespCmdStr);
                 }
