@@ -8,7 +8,7 @@ public class IPADDR
     {
         string str;
         int dotIndex;
-        string yyy;
+        string part;
         int startIndex = 0;
         str = ipaddr;
         int shlBy = 3 * 8; // highest byte first
@@ -24,16 +24,16 @@ public class IPADDR
             }
             if (dotIndex == -1) 
             {
-                yyy = str.Substring(0);
+                part = str.Substring(0);
             }
             else
             {
-                yyy = str.Substring(0, dotIndex);
+                part = str.Substring(0, dotIndex);
             }
-            Console.WriteLine(string.Format("ipstrubg: {0} DotIndex:{1} part {2}", str, dotIndex, yyy));
-            int ssss = Int32.Parse(yyy);
+            Console.WriteLine(string.Format("ipstrubg: {0} DotIndex:{1} part {2}", str, dotIndex, part));
+            int partValue = Int32.Parse(part);
             // A first part of 128 or more makes ipAddr negative.
-            ipAddr |= (ssss << shlBy);
+            ipAddr |= (partValue << shlBy);
             startIndex = dotIndex+1;
             shlBy -= 8;
         } while(shlBy >= 0);

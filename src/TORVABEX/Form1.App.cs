@@ -375,9 +375,9 @@ namespace TORVABEX
         [return: MarshalAs(UnmanagedType.U1)]
         public bool App_LoadMarginsFromFile([MarshalAs(UnmanagedType.U1)] bool bool_LoadToPrinterMarginField)
         {
-            double app_leftMargin = 5.0;
-            double app_topMargin = 4.2;
-            double laserjet_left = 4.9;
+            double alignment_margin = 5.0;
+            double laserjet_left = 4.2;
+            double laserjet_top = 4.9;
             bool returnValue;
 
             string buffer = null;
@@ -401,8 +401,8 @@ namespace TORVABEX
                     TopMarginValLabel.Text = "5.0";
                     if (bool_LoadToPrinterMarginField)
                     {
-                        LeftMarginUpDown.Value = (decimal)app_leftMargin;
-                        TopMarginUpDown.Value = (decimal)app_leftMargin;
+                        LeftMarginUpDown.Value = (decimal)alignment_margin;
+                        TopMarginUpDown.Value = (decimal)alignment_margin;
                     }
                     returnValue = true;
                     return returnValue;
@@ -414,8 +414,8 @@ namespace TORVABEX
                     TopMarginValLabel.Text = "4.9";
                     if (bool_LoadToPrinterMarginField)
                     {
-                        LeftMarginUpDown.Value = (decimal)app_topMargin;
-                        TopMarginUpDown.Value = (decimal)laserjet_left;
+                        LeftMarginUpDown.Value = (decimal)laserjet_left;
+                        TopMarginUpDown.Value = (decimal)laserjet_top;
                     }
                     returnValue = true;
                     return returnValue;
@@ -616,7 +616,7 @@ namespace TORVABEX
                         // The rewrite holds at most 50 lines. A 51st line throws
                         // IndexOutOfRangeException before the writer is reopened, so the catch
                         // block reports it and the file keeps its old content.
-                        string[] arrayX = new string[50];
+                        string[] fileLines = new string[50];
 
                         string buffer = null;
                         string appName = null;
@@ -624,7 +624,7 @@ namespace TORVABEX
 
                         int done = 0;
                         int fileIndexLocal = 0;
-                        int AnotherIndex = 0;
+                        int EntryReplaced = 0;
                         appName = AppListSaveComboBox.Text;
                         // Margins are stored as whole tenths. With an increment of 10, 4.25
                         // becomes (int)42.5 = 42, because the cast truncates toward zero.
@@ -635,7 +635,7 @@ namespace TORVABEX
                         {
                             buffer = sr1.ReadLine();
                             // Reading stops at the first empty line. Any lines after a blank line
-                            // are not put into arrayX, so they are dropped when the file is
+                            // are not put into fileLines, so they are dropped when the file is
                             // rewritten below.
                             if (string.IsNullOrEmpty(buffer))
                             {
@@ -648,23 +648,23 @@ namespace TORVABEX
                             // kept in their original order.
                             if (!buffer.StartsWith(appName + ":", StringComparison.Ordinal))
                             {
-                                arrayX[fileIndexLocal] = buffer;
+                                fileLines[fileIndexLocal] = buffer;
                                 fileIndexLocal++;
                             }
                             else
                             {
-                                arrayX[fileIndexLocal] = appName + ":" + leftMargin + "," + topMargin;
+                                fileLines[fileIndexLocal] = appName + ":" + leftMargin + "," + topMargin;
                                 fileIndexLocal++;
-                                AnotherIndex = 1;
+                                EntryReplaced = 1;
                             }
                         } while (done == 0);
 
                         // The name was not found in any line, so it is appended as a new line
                         // after the existing ones.
-                        if (AnotherIndex == 0)
+                        if (EntryReplaced == 0)
                         {
                             // this is a new verticle application, add it to array
-                            arrayX[fileIndexLocal] = appName + ":" + leftMargin + "," + topMargin;
+                            fileLines[fileIndexLocal] = appName + ":" + leftMargin + "," + topMargin;
                             fileIndexLocal++;
                         }
 
@@ -677,7 +677,7 @@ namespace TORVABEX
                         {
                             for (int i = 0; i < fileIndexLocal; ++i)
                             {
-                                sw1.WriteLine(arrayX[i]);
+                                sw1.WriteLine(fileLines[i]);
                             }
                             sw1.Close();
                         }
@@ -1014,14 +1014,14 @@ namespace TORVABEX
         public void App_SaveAppListToFile()
         {
             string settings_file_name;
-            StreamWriter readerFile = null;
+            StreamWriter appListWriter = null;
 
             try
             {
                 settings_file_name = settingsPath + "AppList.txt";
                 // The writer is created before File.Exists, so the check always sees the file.
                 // Passing false replaces the previous list completely.
-                readerFile = new StreamWriter(settings_file_name, false);
+                appListWriter = new StreamWriter(settings_file_name, false);
 
                 //writting text
                 if (File.Exists(settings_file_name))
@@ -1037,10 +1037,10 @@ namespace TORVABEX
                         // line.
                         if (!String.Equals(compare, "Laserjet") && !String.Equals(compare, "Alignment/Druckkopfausrichtung"))
                         {
-                            readerFile.WriteLine(AppListComboBox.Items[i].ToString());
+                            appListWriter.WriteLine(AppListComboBox.Items[i].ToString());
                         }
                     }
-                    readerFile.Close();
+                    appListWriter.Close();
                 }
             }
             catch (Exception err)
@@ -1048,8 +1048,8 @@ namespace TORVABEX
                 MessageBox.Show(err.Message, LangRes[Module1.SelectedLanguage].GetString("ExceptionError"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 // The writer is closed here because the exception skips the Close call in the
                 // loop's block.
-                if (readerFile != null)
-                    readerFile.Close();
+                if (appListWriter != null)
+                    appListWriter.Close();
             }
 
         }

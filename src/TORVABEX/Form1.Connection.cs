@@ -145,8 +145,7 @@ namespace TORVABEX
 				
 				//Initialize the receiving EndPoint.
 				var target = new IPEndPoint(IPAddress.Parse(BAddress), 427);
-				var sender1 = new IPEndPoint(IPAddress.Any, 0);
-				EndPoint anyEP = (IPEndPoint)sender1;
+				EndPoint anyEP = new IPEndPoint(IPAddress.Any, 0);
 
 				//-----Send a message to the multicast address.
 				MessageSize = sender.SendTo(aMessage, Buffer_Size, SocketFlags.None, target);
@@ -172,11 +171,11 @@ namespace TORVABEX
 
 							if (iReturn != 0)
 							{
-								var Recv_Sender = (IPEndPoint)anyEP;
+								var ReplyEndPoint = (IPEndPoint)anyEP;
 
 								//decode received buffer to string, save it and corresponding IP address in array
 								SrvlocRecvPayloadArray[SrvlocCounter] = encoding.GetString(RecvBuffer, 0, iReturn);
-								str_SrvlocReplyIPArray[SrvlocCounter] = Recv_Sender.Address.ToString();
+								str_SrvlocReplyIPArray[SrvlocCounter] = ReplyEndPoint.Address.ToString();
 								SrvlocCounter++;
 							}
 							else
@@ -290,8 +289,7 @@ namespace TORVABEX
 						{
 						// Every responder is asked for its name, and only addresses passing the
 						// check are listed, as "name > ip".
-						bool ret_num = Printer_EthReadPrinterNameAndCheckForTORVABEX(discoverPrinter_IP_Address_Array[j], ref PrinterName);
-						if (ret_num)
+						if (Printer_EthReadPrinterNameAndCheckForTORVABEX(discoverPrinter_IP_Address_Array[j], ref PrinterName))
 						{
 							EthSelectComboBox.Items.Add(PrinterName + " > " + discoverPrinter_IP_Address_Array[j]);
 						}
@@ -324,7 +322,7 @@ namespace TORVABEX
 			}
 		}
 
-		public int Eth_SNMPDiscoverPrinterBroadcast(string[] str_SrvlocReplyIPArray, int enum_AddressType)
+		public int Eth_SNMPDiscoverPrinterBroadcast(string[] str_SnmpReplyIPArray, int enum_AddressType)
 		{
 			 byte[] aMessage;
 
@@ -400,12 +398,11 @@ namespace TORVABEX
 			int Buffer_Size = aMessage.Length;
 			var RecvBuffer = new byte[8192];
 			IPEndPoint target;
-			var sender1 = new IPEndPoint(IPAddress.Any, 0);
 
-			var RecvSocketStruct = new IPEndPoint[8092];
+			var ReplyEndPoints = new IPEndPoint[8092];
 
 			Socket sender = null;
-			EndPoint anyEP = sender1;
+			EndPoint anyEP = new IPEndPoint(IPAddress.Any, 0);
 			bool isPrinterMultiple = false;
 
 			try
@@ -472,8 +469,7 @@ namespace TORVABEX
 				sender.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastTimeToLive, 4);
 				/*UDP MultiCast 224.0.1.60 */
 				target = new IPEndPoint(IPAddress.Parse(BAddress), 161);
-				sender1 = new IPEndPoint(IPAddress.Any, 0);
-				anyEP = sender1;
+				anyEP = new IPEndPoint(IPAddress.Any, 0);
 				//Send a message to BroadCast / Multicast IP addresses.
 				MessageSize = sender.SendTo(aMessage, Buffer_Size, SocketFlags.None, target);
 
@@ -497,14 +493,14 @@ namespace TORVABEX
 
 						if (iReturn != 0)
 						{
-							// The 8092 cap keeps RecvSocketStruct in bounds, and the loop
+							// The 8092 cap keeps ReplyEndPoints in bounds, and the loop
 							// condition also stops once it is reached.
 							if (Printer_IP_Counter < 8092)
 							{
 								// Only the sender's endpoint is kept and the reply payload is
 								// ignored, so any host answering on port 161 is counted here.
 								// Filtering happens later, in Eth_ScanPrinters.
-								RecvSocketStruct[Printer_IP_Counter] = (IPEndPoint)anyEP;
+								ReplyEndPoints[Printer_IP_Counter] = (IPEndPoint)anyEP;
 
 								Printer_IP_Counter++;
 								
@@ -551,7 +547,7 @@ namespace TORVABEX
 					isPrinterMultiple = false;
 					for (var y = 0; y < unique_IP_Counter; y++)
 					{
-						if (RecvSocketStruct[x].Address.ToString() == str_SrvlocReplyIPArray[y])
+						if (ReplyEndPoints[x].Address.ToString() == str_SnmpReplyIPArray[y])
 						{
 							isPrinterMultiple = true;
 							break;
@@ -560,7 +556,7 @@ namespace TORVABEX
 
 					if (isPrinterMultiple == false)
 					{
-						str_SrvlocReplyIPArray[unique_IP_Counter] = RecvSocketStruct[x].Address.ToString();
+						str_SnmpReplyIPArray[unique_IP_Counter] = ReplyEndPoints[x].Address.ToString();
 						unique_IP_Counter++;
 					}
 				}
@@ -670,8 +666,7 @@ namespace TORVABEX
 				// --
 				App_ShowPortConnectionLogo(false);                      // show connection logo as WITHOUT connection
 
-				Color Myyy = Color.Gold;
-				PrinterNameLabel.ForeColor = Myyy;
+				PrinterNameLabel.ForeColor = Color.Gold;
 				
 				PrinterNameLabel.Text = LangRes[Module1.SelectedLanguage].GetString("PrinterNotFoundText");
 				PrinterMSLabel.Text = "";
@@ -692,8 +687,7 @@ namespace TORVABEX
 				// --
 				// -- The printer IS connected. Update the UI.
 				// --
-				Color Mxz = Color.White;
-				PrinterNameLabel.ForeColor = Mxz;
+				PrinterNameLabel.ForeColor = Color.White;
 				App_ShowPortConnectionLogo(true);                       // show connection logo as WITH connection
 				USBErrorCode = 0;
 				Module1.USBDiconnectSoundPlayed = false;

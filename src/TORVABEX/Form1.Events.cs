@@ -549,11 +549,11 @@ namespace TORVABEX
             Printer_GetPrinterFlowRev();
             if (Oldmargin == true)
             {
-                TopMarginUpDown.Maximum = (decimal)MAXVALUE;
-                TopMarginUpDown.Minimum = (decimal)MINVALUE;
+                TopMarginUpDown.Maximum = MAXVALUE;
+                TopMarginUpDown.Minimum = MINVALUE;
 
-                LeftMarginUpDown.Maximum = (decimal)MAXVALUE;
-                LeftMarginUpDown.Minimum = (decimal)MINVALUE;
+                LeftMarginUpDown.Maximum = MAXVALUE;
+                LeftMarginUpDown.Minimum = MINVALUE;
             }
             // Next appears only after a successful read.
             if (ret)
@@ -564,19 +564,18 @@ namespace TORVABEX
 
         private void LeftMarginUpDown_ValueChanged(object sender, EventArgs e)
         {
-            int zero = 0;
-            int stickLeft = 25;
+            int labelOffset = 25;
 
             System.Drawing.Point pos = MarginPageLabel.Location;
 
             // A positive left margin shows the right arrow and a negative one the left arrow; zero
             // shows neither.
-            if (LeftMarginUpDown.Value > (decimal)zero)
+            if (LeftMarginUpDown.Value > 0)
             {
                 RightPicBox.Visible = true;
                 LeftPicBox.Visible = false;
             }
-            else if (LeftMarginUpDown.Value < (decimal)zero)
+            else if (LeftMarginUpDown.Value < 0)
             {
                 RightPicBox.Visible = false;
                 LeftPicBox.Visible = true;
@@ -588,25 +587,24 @@ namespace TORVABEX
             }
             // The preview label moves with the value, offset by 25, e.g. -25 gives X = 0 and 25
             // gives X = 50. The decimal cast truncates toward zero, so 3.7 gives 28.
-            pos.X = (int)(LeftMarginUpDown.Value) + stickLeft;
+            pos.X = (int)(LeftMarginUpDown.Value) + labelOffset;
             MarginPageLabel.Location = pos;
         }
 
         private void TopMarginUpDown_ValueChanged(object sender, EventArgs e)
         {
-            int zero = 0;
-            int stickUp = 25;
+            int labelOffset = 25;
 
             System.Drawing.Point pos = MarginPageLabel.Location;
 
             // A positive top margin shows the down arrow and a negative one the up arrow; zero
             // shows neither.
-            if (TopMarginUpDown.Value > (decimal)zero)
+            if (TopMarginUpDown.Value > 0)
             {
                 UpPicBox.Visible = false;
                 DownPicBox.Visible = true;
             }
-            else if (TopMarginUpDown.Value < (decimal)zero)
+            else if (TopMarginUpDown.Value < 0)
             {
                 UpPicBox.Visible = true;
                 DownPicBox.Visible = false;
@@ -617,7 +615,7 @@ namespace TORVABEX
                 DownPicBox.Visible = false;
             }
             // Same offset as the left margin, e.g. a value of 10 puts the label at Y = 35.
-            pos.Y = (int)(TopMarginUpDown.Value) + stickUp;
+            pos.Y = (int)(TopMarginUpDown.Value) + labelOffset;
             MarginPageLabel.Location = pos;
         }
 

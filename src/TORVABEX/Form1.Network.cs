@@ -50,7 +50,7 @@ namespace TORVABEX
             int ret;
             String TempStr = "";
             int FoundCnt = 0;
-            UInt32 stick;
+            UInt32 StartTime;
             Byte[] RecvBuffer = new Byte[8192];
             UTF8Encoding encoding = new UTF8Encoding();
 
@@ -93,7 +93,7 @@ namespace TORVABEX
                     if (ret == SNMP_QueryBuffer.Length)
                     {
                         s.Blocking = false;
-                        stick = Module1.GetTickCount();
+                        StartTime = Module1.GetTickCount();
 
                         do
                         {
@@ -123,7 +123,7 @@ namespace TORVABEX
                                 {
                                     Module1.Sleep(200);
 
-                                    if ((Module1.GetTickCount() - stick) > 2000)
+                                    if ((Module1.GetTickCount() - StartTime) > 2000)
                                         break;
                                     len = 1;
                                 }
@@ -613,7 +613,7 @@ namespace TORVABEX
         public unsafe int Socket_TCPReceiveData(Byte* ReadBuffer, UInt32 ReadSize)
         {
             Socket s = null;
-            int ql = -1;
+            int TotalReceived = -1;
             int RecCount;
             Byte[] TempBuf = new Byte[256];
 
@@ -631,12 +631,12 @@ namespace TORVABEX
                                   s.SendTimeout = 200;
                                   s.ReceiveTimeout = 200;
                                   RecCount = 0;
-                                  ql = 0;
+                                  TotalReceived = 0;
 
                              do
                              {
-                                   RecCount = s.Receive(TempBuf, ql, TempBuf.Length - ql, SocketFlags.None);
-                                   ql = RecCount + ql;
+                                   RecCount = s.Receive(TempBuf, TotalReceived, TempBuf.Length - TotalReceived, SocketFlags.None);
+                                   TotalReceived = RecCount + TotalReceived;
                                    if(s.Available == 0)
                                       break;
 
@@ -648,7 +648,7 @@ namespace TORVABEX
                     else
                     {
                         RecCount = -1;
-                        ql = -1;
+                        TotalReceived = -1;
                     }
                 }
                 else
@@ -676,16 +676,16 @@ namespace TORVABEX
                                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
-                if (ql > 0)
+                if (TotalReceived > 0)
                 {
-                    if (ql > TempBuf.Length)
-                        ql = TempBuf.Length;
-                    if ((UInt32)ql > ReadSize - 1)
-                        ql = (int)(ReadSize - 1);
-                    Socket_ConvertManagedByteArrayToCharString(TempBuf, ReadBuffer, ql);
+                    if (TotalReceived > TempBuf.Length)
+                        TotalReceived = TempBuf.Length;
+                    if ((UInt32)TotalReceived > ReadSize - 1)
+                        TotalReceived = (int)(ReadSize - 1);
+                    Socket_ConvertManagedByteArrayToCharString(TempBuf, ReadBuffer, TotalReceived);
                 }
             }
-            return ql;
+            return TotalReceived;
         }
 
 
@@ -750,7 +750,7 @@ namespace TORVABEX
         public unsafe int Socket_TCPGetPrinterResponse(Byte* ReadBuffer, UInt32 ReadSize, SByte* RespCmdStr)
         {
             Socket s = null;
-            int ql = -1;
+            int TotalReceived = -1;
             int RecCount;
             Byte[] TempBuf = new Byte[256];
             Byte[] RespCmdBuf = new Byte[256];
@@ -777,19 +777,19 @@ namespace TORVABEX
                         {
                             s.ReceiveTimeout = 200;
                             RecCount = 0;
-                            ql = 0;
+                            TotalReceived = 0;
                             do
                             {
                                 s.ReceiveTimeout = 200;
-                                RecCount = s.Receive(TempBuf, ql, TempBuf.Length - ql, SocketFlags.None);
-                                ql = RecCount + ql;
+                                RecCount = s.Receive(TempBuf, TotalReceived, TempBuf.Length - TotalReceived, SocketFlags.None);
+                                TotalReceived = RecCount + TotalReceived;
                             } while (RecCount != 0);
                         }
                     }
                     else
                     {
                         RecCount = -1;
-                        ql = -1;
+                        TotalReceived = -1;
                     }
                 }
                 else
@@ -821,23 +821,21 @@ namespace TORVABEX
                                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
-                if (ql > 0)
+                if (TotalReceived > 0)
                 {
-                    if (ql > TempBuf.Length)
-                        ql = TempBuf.Length;
-                    if ((UInt32)ql > ReadSize - 1)
-                        ql = (int)(ReadSize - 1);
-                    Socket_ConvertManagedByteArrayToCharString(TempBuf, ReadBuffer, ql);
+                    if (TotalReceived > TempBuf.Length)
+                        TotalReceived = TempBuf.Length;
+                    if ((UInt32)TotalReceived > ReadSize - 1)
+                        TotalReceived = (int)(ReadSize - 1);
+                    Socket_ConvertManagedByteArrayToCharString(TempBuf, ReadBuffer, TotalReceived);
                 }
             }
-            return ql;
+            return TotalReceived;
         }
 
 
         public void Eth_GetLocalIPAddressAndSubnetMask(ref string LocalIPAddrAndSubnetStr)
         {
-            Boolean Ok = true;
-
             LocalIPAddrAndSubnetStr = "";
             try
             {
@@ -871,7 +869,7 @@ namespace TORVABEX
                             }
                         }
                     }
-                    if (FoundValidIPAddr == Ok)
+                    if (FoundValidIPAddr)
                         break;
 
                 }

@@ -698,7 +698,7 @@ namespace TORVABEX
                 // Substring throws and the exception reaches the caller.
                 p = PrinterDevIDStr.IndexOf(";S:", 0) + 2;
 
-                //K Cart Data            
+                //KY Printhead Data
                 SmaStr = PrinterDevIDStr.Substring(p + 20, 8);
 
                 string PrinterPenHealthStr1 = SmaStr.Substring(4, 1);
@@ -712,7 +712,7 @@ namespace TORVABEX
 
 
 
-                //Magenta Cart Data
+                //MC Printhead Data
 
                 p = PrinterDevIDStr.IndexOf(";S:", 0) + 2;
                 SmaStr = PrinterDevIDStr.Substring(p + 28, 8);
@@ -829,7 +829,7 @@ namespace TORVABEX
 
         }
 
-        public bool Printer_EthReadPrinterNameAndCheckForTORVABEX(string str_PrinterIPAddrStr, ref string str_PrinterSerialNumParam)
+        public bool Printer_EthReadPrinterNameAndCheckForTORVABEX(string str_PrinterIPAddrStr, ref string str_PrinterNameParam)
         {
             // These locals hide the form fields of the same names, so probing an address never
             // changes the data of the current printer.
@@ -878,7 +878,7 @@ namespace TORVABEX
                 // as "name > address".
                 if (string.Equals(PrinterName, "PrintcomiFP36"))
                 {
-                    str_PrinterSerialNumParam = string.Copy(PrinterName);
+                    str_PrinterNameParam = string.Copy(PrinterName);
                     success = true;
                 }
             }

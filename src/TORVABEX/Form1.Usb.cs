@@ -147,7 +147,7 @@ namespace TORVABEX
         public unsafe int USB_ReadBytes(byte* ReadBuffer, uint ReadSize)
         {
             Byte[] TempBuf = new Byte[ReadSize];
-            int ql = 0;
+            int TotalReceived = 0;
             int RecCount;
 
             try
@@ -155,12 +155,12 @@ namespace TORVABEX
                 using (FileStream fs = USB_OpenDevice())
                 {
                     int Timeout = USBFirstByteTimeout;
-                    while ((ql < ReadSize) && USB_WaitForData(fs, Timeout))
+                    while ((TotalReceived < ReadSize) && USB_WaitForData(fs, Timeout))
                     {
-                        RecCount = fs.Read(TempBuf, ql, (int)ReadSize - ql);
+                        RecCount = fs.Read(TempBuf, TotalReceived, (int)ReadSize - TotalReceived);
                         if (RecCount <= 0)
                             break;
-                        ql += RecCount;
+                        TotalReceived += RecCount;
                         Timeout = USBNextByteTimeout;
                     }
                 }
@@ -168,8 +168,8 @@ namespace TORVABEX
             catch (Exception)
             {
             }
-            Marshal.Copy(TempBuf, 0, (IntPtr)ReadBuffer, ql);
-            return ql;
+            Marshal.Copy(TempBuf, 0, (IntPtr)ReadBuffer, TotalReceived);
+            return TotalReceived;
         }
     }
 }
