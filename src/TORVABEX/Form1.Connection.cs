@@ -802,7 +802,7 @@ namespace TORVABEX
 
 			if (App_UpdateDevIDStatus())
 			{
-				if (Printer_MachineState == 0)
+				if (Printer_MachineState == (int)MachState.IDLE)
 				{
                     //USB or SNMP 
 					App_ActivateMainMenuButtons(true);
@@ -854,8 +854,8 @@ namespace TORVABEX
 				{
 					// In states 2 and 4, when another tab is shown, a 3 s countdown starts and
 					// then switches to the status tab. Helper 1 means the countdown is running.
-					case 2:
-					case 4:
+					case (int)MachState.PRINTING:
+					case (int)MachState.PRINTING_REPORTS:
 						if (Module1.SelectTabTimerHelper == 0)
 						{
 							// set timestamp to count 3 seconds

@@ -573,7 +573,7 @@ namespace TORVABEX
 
                 // State 0 is the one treated as idle here and in Printer_SendCommand. It gets
                 // steady white text, and every other state turns on the blink timer in yellow.
-                if (Ms == 0)
+                if (Ms == (int)MachState.IDLE)
                 {
                     MSBlinkTimer.Enabled = false;
                     FirstColor = Color.White;
@@ -1000,7 +1000,7 @@ namespace TORVABEX
             {
                 Printer_GetPrinterMS(true);//gets the current machine state
 
-                if (Printer_MachineState == 0) // idle
+                if (Printer_MachineState == (int)MachState.IDLE)
                 {
                     //USB is the default type for a printer connection
                     if (USBRadioButton.Checked)
