@@ -106,14 +106,14 @@ namespace TORVABEX
             if (Printer_GetPrintheadStatus(true))
             {
                 // KY PH: is it healthy
-                switch ((int)KY_PenType)
+                switch (KY_PenType)
                 {
                     case (int)CPenType.ePt_HD_Missing:
                     case (int)CPenType.ePt_FD_Missing:
                         KYPenHealthLabel.Text = LangRes[Module1.SelectedLanguage].GetString("MissingText");
                         break;
                     default:
-                        switch ((int)KY_PenHealth)
+                        switch (KY_PenHealth)
                         {
                             case (int)CPenHealth.PH_HEALTH_OK:
                                 KYPenHealthLabel.Text = LangRes[Module1.SelectedLanguage].GetString("OKText");
@@ -132,14 +132,14 @@ namespace TORVABEX
                 }
 
                 // MC PH: is it healthy
-                switch ((int)MC_PenType)
+                switch (MC_PenType)
                 {
                     case (int)CPenType.ePt_HD_Missing:
                     case (int)CPenType.ePt_FD_Missing:
                         MCPenHealthLabel.Text = LangRes[Module1.SelectedLanguage].GetString("MissingText");
                         break;
                     default:
-                        switch ((int)MC_PenHealth)
+                        switch (MC_PenHealth)
                         {
                             case (int)CPenHealth.PH_HEALTH_OK:
                                 MCPenHealthLabel.Text = LangRes[Module1.SelectedLanguage].GetString("OKText");
@@ -169,7 +169,7 @@ namespace TORVABEX
                 {
                     // A health value not listed below leaves the health label unchanged, but the
                     // level is still updated.
-                    switch ((int)K_InkHealth)
+                    switch (K_InkHealth)
                     {
                         case (int)CInkHealth.IH_HEALTH_OK:
                             KInkHealthLabel.Text = LangRes[Module1.SelectedLanguage].GetString("OKText");
@@ -195,7 +195,7 @@ namespace TORVABEX
                 }
                 else
                 {
-                    switch ((int)C_InkHealth)
+                    switch (C_InkHealth)
                     {
                         case (int)CInkHealth.IH_HEALTH_OK:
                             CInkHealthLabel.Text = LangRes[Module1.SelectedLanguage].GetString("OKText");
@@ -221,7 +221,7 @@ namespace TORVABEX
                 }
                 else
                 {
-                    switch ((int)M_InkHealth)
+                    switch (M_InkHealth)
                     {
                         case (int)CInkHealth.IH_HEALTH_OK:
                             MInkHealthLabel.Text = LangRes[Module1.SelectedLanguage].GetString("OKText");
@@ -247,7 +247,7 @@ namespace TORVABEX
                 }
                 else
                 {
-                    switch ((int)Y_InkHealth)
+                    switch (Y_InkHealth)
                     {
                         case (int)CInkHealth.IH_HEALTH_OK:
                             YInkHealthLabel.Text = LangRes[Module1.SelectedLanguage].GetString("OKText");

@@ -94,7 +94,7 @@ namespace TORVABEX
             stringFlags.Alignment = StringAlignment.Center;
             stringFlags.LineAlignment = StringAlignment.Center;
 
-            RectangleF tabTextArea = (RectangleF)r;
+            RectangleF tabTextArea = r;
             g.DrawString(page.Text, tabFont, TabTextBrush, tabTextArea, stringFlags);
 
             TabTextBrush.Dispose();

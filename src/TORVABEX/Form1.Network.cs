@@ -27,7 +27,7 @@ namespace TORVABEX
                    * (pCStr + i) = (sbyte)ManagedStr[i];
                 }
 
-               * (pCStr + i) = (sbyte)0;
+               * (pCStr + i) = 0;
                 return ManagedStr.Length;
             }
             return 0;
@@ -89,7 +89,7 @@ namespace TORVABEX
                     RemoteAddrIPEndPoint = new IPEndPoint(IPAddress.Any, 0);
                     packetRemoteEndPoint = RemoteAddrIPEndPoint;
 
-                    ret = s.SendTo(SNMP_QueryBuffer, (Int32)SNMP_QueryBuffer.Length, SocketFlags.None, sendIPEndPoint);
+                    ret = s.SendTo(SNMP_QueryBuffer, SNMP_QueryBuffer.Length, SocketFlags.None, sendIPEndPoint);
                     if (ret == SNMP_QueryBuffer.Length)
                     {
                         s.Blocking = false;
@@ -338,7 +338,7 @@ namespace TORVABEX
             {
                 for (i = 0; i < Len; i++)
                     * (pWStr + i) = *(pByteStream + i);
-                * (pWStr + i) = (UInt16)0;
+                * (pWStr + i) = 0;
                 ManagedStr = new string((Char*)pWStr);
             }
             else
@@ -714,12 +714,12 @@ namespace TORVABEX
 
                 ByteDataArray[j++] = (Byte)'d';
                 ByteDataArray[j++] = (Byte)'w';
-                ByteDataArray[j++] = (Byte)('.');
+                ByteDataArray[j++] = (Byte)'.';
                 ByteDataArray[j++] = (Byte)'q';
                 ByteDataArray[j++] = (Byte)'u';
                 ByteDataArray[j++] = (Byte)'i';
-                ByteDataArray[j++] = (Byte)('t');
-                ByteDataArray[j++] = (Byte)(';');
+                ByteDataArray[j++] = (Byte)'t';
+                ByteDataArray[j++] = (Byte)';';
                 ByteDataArray[j++] = (Byte)0x1B;
                 ByteDataArray[j++] = (Byte)'E';
                 ByteDataArray[j++] = (Byte)0x1B;

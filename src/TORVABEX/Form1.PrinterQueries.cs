@@ -632,7 +632,7 @@ namespace TORVABEX
 
                 p = PrinterDevIDStr.IndexOf("SN:", 0) + 3;
                 PrinterSerialNumStr = ReturnStr = (PrinterDevIDStr.Substring(p));
-                i = (int)ReturnStr.IndexOf(";", 0);
+                i = ReturnStr.IndexOf(";", 0);
                 PrinterSerialNumStr = PrinterSerialNumStr.Substring(0, i);
 
                 i = 1;
@@ -704,11 +704,11 @@ namespace TORVABEX
                 string PrinterPenHealthStr1 = SmaStr.Substring(4, 1);
                 // Health is bits 2-3 of the fifth hex digit of the block. For example, digit 'C'
                 // (12) >> 2 & 3 gives 3, and digit '7' gives 1.
-                KY_PenHealth = (byte)((uint)(int.Parse(PrinterPenHealthStr1, System.Globalization.NumberStyles.AllowHexSpecifier)) >> 2 & 3);
+                KY_PenHealth = int.Parse(PrinterPenHealthStr1, System.Globalization.NumberStyles.AllowHexSpecifier) >> 2 & 3;
 
                 string PrinterPenTypeStr1 = SmaStr.Substring(0, 2);
                 // The pen type is the first two hex digits of the block, giving 0-255.
-                KY_PenType = (byte)(int.Parse(PrinterPenTypeStr1, System.Globalization.NumberStyles.AllowHexSpecifier));
+                KY_PenType = int.Parse(PrinterPenTypeStr1, System.Globalization.NumberStyles.AllowHexSpecifier);
 
 
 
@@ -718,10 +718,10 @@ namespace TORVABEX
                 SmaStr = PrinterDevIDStr.Substring(p + 28, 8);
 
                 string PrinterPenHealthStr2 = SmaStr.Substring(4, 1);
-                MC_PenHealth = (byte)((uint)(int.Parse(PrinterPenHealthStr2, System.Globalization.NumberStyles.AllowHexSpecifier)) >> 2 & 3);
+                MC_PenHealth = int.Parse(PrinterPenHealthStr2, System.Globalization.NumberStyles.AllowHexSpecifier) >> 2 & 3;
 
                 string PrinterPenTypeStr2 = SmaStr.Substring(0, 2);
-                MC_PenType = (byte)(int.Parse(PrinterPenTypeStr2, System.Globalization.NumberStyles.AllowHexSpecifier));
+                MC_PenType = int.Parse(PrinterPenTypeStr2, System.Globalization.NumberStyles.AllowHexSpecifier);
 
 
                 //Black Cart Data
@@ -731,23 +731,23 @@ namespace TORVABEX
                 string PrinterInkLevelStr1 = SmaStr.Substring(6, 2);
                 // Ink level is the last two hex digits of the block, giving 0-255. For example,
                 // "3F" is 63.
-                K_inkLevel = (byte)(int.Parse(PrinterInkLevelStr1, System.Globalization.NumberStyles.AllowHexSpecifier));
+                K_inkLevel = int.Parse(PrinterInkLevelStr1, System.Globalization.NumberStyles.AllowHexSpecifier);
 
                 string PrinterInkOEMFieldStr1 = SmaStr.Substring(5, 1);
                 // OEM field is bits 1-2 of the sixth digit. For example, '6' (0110) >> 1 & 3 gives
                 // 3.
-                K_inkOEMField = ((byte)((uint)(int.Parse(PrinterInkOEMFieldStr1, System.Globalization.NumberStyles.AllowHexSpecifier)) >> 1 & 3));
+                K_inkOEMField = int.Parse(PrinterInkOEMFieldStr1, System.Globalization.NumberStyles.AllowHexSpecifier) >> 1 & 3;
 
                 string PrinterInkhealthStr1 = SmaStr.Substring(4, 1);
-                K_InkHealth = (byte)((uint)(int.Parse(PrinterInkhealthStr1, System.Globalization.NumberStyles.AllowHexSpecifier)) >> 2 & 3);
+                K_InkHealth = int.Parse(PrinterInkhealthStr1, System.Globalization.NumberStyles.AllowHexSpecifier) >> 2 & 3;
 
                 string PrinterInkLevelTrigStr1 = SmaStr.Substring(3, 1);
                 // The level trigger is the low three bits of the fourth digit, 0-7. For example,
                 // 'B' (1011) gives 3.
-                K_inkLevelTrig = (byte)((uint)(int.Parse(PrinterInkLevelTrigStr1, System.Globalization.NumberStyles.AllowHexSpecifier)) & 7);
+                K_inkLevelTrig = int.Parse(PrinterInkLevelTrigStr1, System.Globalization.NumberStyles.AllowHexSpecifier) & 7;
 
                 string PrinterInkTypeStr1 = SmaStr.Substring(0, 2);
-                K_InkType = (byte)(int.Parse(PrinterInkTypeStr1, System.Globalization.NumberStyles.AllowHexSpecifier));
+                K_InkType = int.Parse(PrinterInkTypeStr1, System.Globalization.NumberStyles.AllowHexSpecifier);
 
 
                 //Cyan Cart Data
@@ -755,19 +755,19 @@ namespace TORVABEX
                 SmaStr = PrinterDevIDStr.Substring(p + 44, 8);
 
                 string PrinterInkLevelStr2 = SmaStr.Substring(6, 2);
-                C_inkLevel = (byte)(int.Parse(PrinterInkLevelStr2, System.Globalization.NumberStyles.AllowHexSpecifier));
+                C_inkLevel = int.Parse(PrinterInkLevelStr2, System.Globalization.NumberStyles.AllowHexSpecifier);
 
                 string PrinterInkOEMFieldStr2 = SmaStr.Substring(5, 1);
-                C_inkOEMField = ((byte)((uint)(int.Parse(PrinterInkOEMFieldStr2, System.Globalization.NumberStyles.AllowHexSpecifier)) >> 1 & 3));
+                C_inkOEMField = int.Parse(PrinterInkOEMFieldStr2, System.Globalization.NumberStyles.AllowHexSpecifier) >> 1 & 3;
 
                 string PrinterInkhealthStr2 = SmaStr.Substring(4, 1);
-                C_InkHealth = (byte)((uint)(int.Parse(PrinterInkhealthStr2, System.Globalization.NumberStyles.AllowHexSpecifier)) >> 2 & 3);
+                C_InkHealth = int.Parse(PrinterInkhealthStr2, System.Globalization.NumberStyles.AllowHexSpecifier) >> 2 & 3;
 
                 string PrinterInkLevelTrigStr2 = SmaStr.Substring(3, 1);
-                C_inkLevelTrig = (byte)((uint)(int.Parse(PrinterInkLevelTrigStr2, System.Globalization.NumberStyles.AllowHexSpecifier)) & 7);
+                C_inkLevelTrig = int.Parse(PrinterInkLevelTrigStr2, System.Globalization.NumberStyles.AllowHexSpecifier) & 7;
 
                 string PrinterInkTypeStr2 = SmaStr.Substring(0, 2);
-                C_InkType = (byte)(int.Parse(PrinterInkTypeStr2, System.Globalization.NumberStyles.AllowHexSpecifier));
+                C_InkType = int.Parse(PrinterInkTypeStr2, System.Globalization.NumberStyles.AllowHexSpecifier);
 
 
                 //Magenta Cart Data
@@ -775,38 +775,38 @@ namespace TORVABEX
                 SmaStr = PrinterDevIDStr.Substring(p + 52, 8);
 
                 string PrinterInkLevelStr3 = SmaStr.Substring(6, 2);
-                M_inkLevel = (byte)(int.Parse(PrinterInkLevelStr3, System.Globalization.NumberStyles.AllowHexSpecifier));
+                M_inkLevel = int.Parse(PrinterInkLevelStr3, System.Globalization.NumberStyles.AllowHexSpecifier);
 
                 string PrinterInkOEMFieldStr3 = SmaStr.Substring(5, 1);
-                M_inkOEMField = ((byte)((uint)(int.Parse(PrinterInkOEMFieldStr3, System.Globalization.NumberStyles.AllowHexSpecifier)) >> 1 & 3));
+                M_inkOEMField = int.Parse(PrinterInkOEMFieldStr3, System.Globalization.NumberStyles.AllowHexSpecifier) >> 1 & 3;
 
                 string PrinterInkhealthStr3 = SmaStr.Substring(4, 1);
-                M_InkHealth = (byte)((uint)(int.Parse(PrinterInkhealthStr3, System.Globalization.NumberStyles.AllowHexSpecifier)) >> 2 & 3);
+                M_InkHealth = int.Parse(PrinterInkhealthStr3, System.Globalization.NumberStyles.AllowHexSpecifier) >> 2 & 3;
 
                 string PrinterInkLevelTrigStr3 = SmaStr.Substring(3, 1);
-                M_inkLevelTrig = (byte)((uint)(int.Parse(PrinterInkLevelTrigStr3, System.Globalization.NumberStyles.AllowHexSpecifier)) & 7);
+                M_inkLevelTrig = int.Parse(PrinterInkLevelTrigStr3, System.Globalization.NumberStyles.AllowHexSpecifier) & 7;
 
                 string PrinterInkTypeStr3 = SmaStr.Substring(0, 2);
-                M_InkType = (byte)(int.Parse(PrinterInkTypeStr3, System.Globalization.NumberStyles.AllowHexSpecifier));
+                M_InkType = int.Parse(PrinterInkTypeStr3, System.Globalization.NumberStyles.AllowHexSpecifier);
 
                 //Yellow Cart Data
                 p = PrinterDevIDStr.IndexOf(";S:", 0) + 2;
                 SmaStr = PrinterDevIDStr.Substring(p + 60, 8);
 
                 string PrinterInkLevelStr4 = SmaStr.Substring(6, 2);
-                Y_inkLevel = (byte)(int.Parse(PrinterInkLevelStr4, System.Globalization.NumberStyles.AllowHexSpecifier));
+                Y_inkLevel = int.Parse(PrinterInkLevelStr4, System.Globalization.NumberStyles.AllowHexSpecifier);
 
                 string PrinterInkOEMFieldStr4 = SmaStr.Substring(5, 1);
-                Y_inkOEMField = ((byte)((uint)(int.Parse(PrinterInkOEMFieldStr4, System.Globalization.NumberStyles.AllowHexSpecifier)) >> 1 & 3));
+                Y_inkOEMField = int.Parse(PrinterInkOEMFieldStr4, System.Globalization.NumberStyles.AllowHexSpecifier) >> 1 & 3;
 
                 string PrinterInkhealthStr4 = SmaStr.Substring(4, 1);
-                Y_InkHealth = (byte)((uint)(int.Parse(PrinterInkhealthStr4, System.Globalization.NumberStyles.AllowHexSpecifier)) >> 2 & 3);
+                Y_InkHealth = int.Parse(PrinterInkhealthStr4, System.Globalization.NumberStyles.AllowHexSpecifier) >> 2 & 3;
 
                 string PrinterInkLevelTrigStr4 = SmaStr.Substring(3, 1);
-                Y_inkLevelTrig = (byte)((uint)(int.Parse(PrinterInkLevelTrigStr4, System.Globalization.NumberStyles.AllowHexSpecifier)) & 7);
+                Y_inkLevelTrig = int.Parse(PrinterInkLevelTrigStr4, System.Globalization.NumberStyles.AllowHexSpecifier) & 7;
 
                 string PrinterInkTypeStr4 = SmaStr.Substring(0, 2);
-                Y_InkType = (byte)(int.Parse(PrinterInkTypeStr4, System.Globalization.NumberStyles.AllowHexSpecifier));
+                Y_InkType = int.Parse(PrinterInkTypeStr4, System.Globalization.NumberStyles.AllowHexSpecifier);
                 
             }
             else
@@ -939,38 +939,38 @@ namespace TORVABEX
                 // both flags.
                 ErrorCodes3 = (int.Parse(PrinterErrorCodeStr3, System.Globalization.NumberStyles.AllowHexSpecifier));
                 ErrorNoMedia = ErrorCodes3 & 1;
-                ErrorSkewTolerance = (int)((uint)ErrorCodes3 >> 1) & 1;
+                ErrorSkewTolerance = (ErrorCodes3 >> 1) & 1;
 
                 PrinterErrorCodeStr2 = WorkStr.Substring(6, 1);
                 ErrorCodes2 = (int.Parse(PrinterErrorCodeStr2, System.Globalization.NumberStyles.AllowHexSpecifier));
                 // Bits 0-3 map to K, C, M, Y in that order. For example, '5' (0101) flags K and M.
                 // Digits 5 and 4 use the same bit order.
                 ErrorWrongInkCodeK = ErrorCodes2 & 1;
-                ErrorWrongInkCodeC = (int)((uint)ErrorCodes2 >> 1) & 1;
-                ErrorWrongInkCodeM = (int)((uint)ErrorCodes2 >> 2) & 1;
-                ErrorWrongInkCodeY = (int)((uint)ErrorCodes2 >> 3) & 1;
+                ErrorWrongInkCodeC = (ErrorCodes2 >> 1) & 1;
+                ErrorWrongInkCodeM = (ErrorCodes2 >> 2) & 1;
+                ErrorWrongInkCodeY = (ErrorCodes2 >> 3) & 1;
 
                 PrinterErrorCodeStr1 = WorkStr.Substring(5, 1);
                 ErrorCodes1 = (int.Parse(PrinterErrorCodeStr1, System.Globalization.NumberStyles.AllowHexSpecifier));
                 ErrorExpiredInkK = ErrorCodes1 & 1;
-                ErrorExpiredInkC = (int)((uint)ErrorCodes1 >> 1) & 1;
-                ErrorExpiredInkM = (int)((uint)ErrorCodes1 >> 2) & 1;
-                ErrorExpiredInkY = (int)((uint)ErrorCodes1 >> 3) & 1;
+                ErrorExpiredInkC = (ErrorCodes1 >> 1) & 1;
+                ErrorExpiredInkM = (ErrorCodes1 >> 2) & 1;
+                ErrorExpiredInkY = (ErrorCodes1 >> 3) & 1;
 
                 PrinterErrorCodeStr = WorkStr.Substring(4, 1);
                 ErrorCodes0 = (int.Parse(PrinterErrorCodeStr, System.Globalization.NumberStyles.AllowHexSpecifier));
                 ErrorRefilledInkK = ErrorCodes0 & 1;
-                ErrorRefilledInkC = (int)((uint)ErrorCodes0 >> 1) & 1;
-                ErrorRefilledInkM = (int)((uint)ErrorCodes0 >> 2) & 1;
-                ErrorRefilledInkY = (int)((uint)ErrorCodes0 >> 3) & 1;
+                ErrorRefilledInkC = (ErrorCodes0 >> 1) & 1;
+                ErrorRefilledInkM = (ErrorCodes0 >> 2) & 1;
+                ErrorRefilledInkY = (ErrorCodes0 >> 3) & 1;
 
                 //printer status
                 PrinterStatusStr3 = WorkStr.Substring(3, 1);
                 PrinterStatus3 = (int.Parse(PrinterStatusStr3, System.Globalization.NumberStyles.AllowHexSpecifier));
                 MediaInFrontTray = PrinterStatus3 & 1;
-                WaitingForMediaInsert = (int)((uint)PrinterStatus3 >> 1) & 1;
-                NoGripOnMedia = (int)((uint)PrinterStatus3 >> 2) & 1;
-                MediaPreLoaded = (int)((uint)PrinterStatus3 >> 3) & 1;
+                WaitingForMediaInsert = (PrinterStatus3 >> 1) & 1;
+                NoGripOnMedia = (PrinterStatus3 >> 2) & 1;
+                MediaPreLoaded = (PrinterStatus3 >> 3) & 1;
 
                 PrinterStatusStr3 = WorkStr.Substring(2, 1);
                 PrinterStatus2 = (int.Parse(PrinterStatusStr3, System.Globalization.NumberStyles.AllowHexSpecifier));
@@ -978,7 +978,7 @@ namespace TORVABEX
                 // RearSheetFeederSKU is only updated here. App_GetPrinterID reads it right after
                 // calling this method. If this method returns early, the value from an earlier
                 // read stays in place.
-                RearSheetFeederSKU = (int)((uint)PrinterStatus2 >> 1) & 1;
+                RearSheetFeederSKU = (PrinterStatus2 >> 1) & 1;
 
                 return true;
 
@@ -1070,7 +1070,7 @@ namespace TORVABEX
             // The buffer is released whether or not a response arrived.
             if (ReadBuffer != null)
             {
-                Module1.delete((void*)ReadBuffer);
+                Module1.delete(ReadBuffer);
             }
             return (bRet);
         }
