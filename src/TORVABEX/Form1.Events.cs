@@ -149,20 +149,11 @@ namespace TORVABEX
         /// </summary>
         private void Form1_Load(object sender, EventArgs e)
         {
-            System.Drawing.Point pos;
-
             /* Due to designer issues with tab location, set the loation here again */
-            pos = new System.Drawing.Point(702, 9);
-            this.USBConnectedPic.Location = pos;
-
-            pos = new System.Drawing.Point(702, 9);
-            this.USBDisconnectedPic.Location = pos;
-
-            pos = new System.Drawing.Point(702, 9);
-            this.TCPConnectedPic.Location = pos;
-
-            pos = new System.Drawing.Point(702, 9);
-            this.TCPDisconnectedPic.Location = pos;
+            this.USBConnectedPic.Location = new System.Drawing.Point(702, 9);
+            this.USBDisconnectedPic.Location = new System.Drawing.Point(702, 9);
+            this.TCPConnectedPic.Location = new System.Drawing.Point(702, 9);
+            this.TCPDisconnectedPic.Location = new System.Drawing.Point(702, 9);
 
             PrinterMSLabel.Text = "";
             PrinterNameLabel.Text = "";

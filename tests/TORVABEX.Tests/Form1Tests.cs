@@ -8,9 +8,9 @@ using Xunit;
 
 namespace TORVABEX.Tests
 {
-    // One test a job of shared/JOBS.md, through Form1 as the program builds it, against the
-    // printer stand-in; then the rules and error paths the jobs rest on.
-    public class JobTests
+    // Each task of the toolbox through Form1 as the program builds it, against the printer
+    // stand-in; then the rules and error paths those tasks rest on.
+    public class Form1Tests
     {
         static string[] TabTexts(TestApp app)
         {
