@@ -300,9 +300,11 @@ namespace TORVABEX
         {
             try
             {
-                Ping PingSender = new Ping();
-                PingReply Reply = PingSender.Send(IPAddrStr, 500);
-                return (Reply.Status == IPStatus.Success);
+                using (Ping PingSender = new Ping())
+                {
+                    PingReply Reply = PingSender.Send(IPAddrStr, 500);
+                    return (Reply.Status == IPStatus.Success);
+                }
             }
             catch (Exception)
             {
